@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class CmdAddNode: Cmd {
+	GameManagerGrid manager;
+	Node addedNode;
+
+	public CmdAddNode (GameManagerGrid manager, Node n): base("Add Node") {
+		this.manager = manager;
+		addedNode = n;
+	}
+
+	public override void Execute ()
+	{
+		manager.nodes.Add(addedNode);
+	}
+
+	public override void Unexecute ()
+	{
+		manager.nodes.Remove(addedNode);
+		addedNode.transform.parent = manager.trash.transform;
+		addedNode.gameObject.SetActiveRecursively(false);
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class NodeUtils
+{
+	public static bool IsDirectlyConnected(Node n1, Node n2)
+	{
+		foreach (Stick connectedStick in n1.connectedSticks)
+		{
+			if (connectedStick.node1 == n2 || connectedStick.node2 == n2)
+			{
+				return true;
+			}
+		}
+		foreach (Stick connectedStick2 in n2.connectedSticks)
+		{
+			if (connectedStick2.node1 == n1 || connectedStick2.node2 == n1)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	public bool HasConnectionTo(Node n1, Node n2)
+	{
+		return false;
+	}
+}

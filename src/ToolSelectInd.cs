@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class ToolSelectInd : MonoBehaviour
+{
+	public UISprite[] sprites;
+
+	public GameManagerGrid manager;
+
+	private UISprite current;
+
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+		UISprite uISprite = this.sprites[0];
+		if (this.manager.toolMode == LevelCreatorToolMode.BuildNode)
+		{
+			uISprite = this.sprites[1];
+		}
+		else if (this.manager.toolMode == LevelCreatorToolMode.BuildWall)
+		{
+			uISprite = this.sprites[2];
+		}
+		if (this.current != uISprite)
+		{
+			this.sprites[0].enabled = false;
+			this.sprites[1].enabled = false;
+			this.sprites[2].enabled = false;
+			this.current = uISprite;
+			this.current.enabled = true;
+		}
+	}
+}
