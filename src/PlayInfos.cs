@@ -250,10 +250,8 @@ public class PlayInfos : MonoBehaviour
     }
     public void WritePlayinfos()
     {
-        using (XmlWriter writer = new XmlTextWriter(filename,Encoding.Unicode))
+        using (XmlWriter writer = XmlWriter.Create(filename, new XmlWriterSettings { NewLineOnAttributes = true, Indent = true, Encoding = Encoding.Unicode }))
         {
-            writer.Settings.NewLineOnAttributes = true;
-            writer.Settings.Indent = true;
             writer.WriteStartDocument();
             writer.WriteStartElement("ps");
             foreach (PlayInfoStored st in storedPlayInfos)

@@ -45,7 +45,7 @@ namespace UnityEngine {
 			set {
 				if (en == value) return;
 				en = value;
-				if (go != null && go.active && !go.asset && !destroyed && this is MonoBehaviour mb)
+				if (go != null && go.active && !go.asset && !destroyed && this is MonoBehaviour mb && mb.awoken)
 					Engine.Call(mb, value ? "OnEnable" : "OnDisable", null);
 			}
 		}

@@ -1,0 +1,139 @@
+// The start: the typed commands, each doing what a person does (pointer, buttons, time) or showing what they would see.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+public static class Commands {
+	static Vector3 pointer;
+	static int shown;
+
+	// Runs one command line; returns what to print ("" for nothing), null for quit.
+	public static string Run(string line) {
+		string[] a = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (a.Length == 0 || a[0].StartsWith("#")) return "";
+		try {
+			switch (a[0]) {
+			case "point": Point(F(a[1]), F(a[2])); return "";
+			case "press": Input.SetButton(true); Engine.Step(); return "";
+			case "release": Input.SetButton(false); Engine.Step(); return "";
+			case "drag":
+				Vector3 from = pointer, to = new Vector3(F(a[1]), F(a[2]), 0);
+				for (int i = 1; i <= 5; i++) Point(from.x + (to.x - from.x) * i / 5, from.y + (to.y - from.y) * i / 5);
+				return "";
+			case "tap": Point(F(a[1]), F(a[2])); Run("press"); Run("release"); return "";
+			case "click": return Click(a[1]);
+			case "frames": Frames(int.Parse(a[1])); return "";
+			case "wait": Frames((int)Math.Ceiling(F(a[1]) / Engine.FrameTime - 0.001f)); return "";
+			case "set": return Set(a[1], string.Join(" ", a.Skip(2)));
+			case "load": return Load(a[1]);
+			case "show": return Show();
+			case "quit": return null;
+			}
+			return "unknown command: " + a[0] + " (point X Y, press, release, drag X Y, tap X Y, click NAME[:K], frames N, wait S, set OBJ.Component.field VALUE, load SCENE, show, quit)";
+		} catch (Exception e) {
+			return "error: " + e.GetType().Name + ": " + e.Message;
+		}
+	}
+
+	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+	public static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Step(); }
+
+	// Moves the pointer to the screen point of world point (x, y), then runs one frame.
+	static void Point(float x, float y) {
+		pointer = new Vector3(x, y, 0);
+		Input.SetMouse(Camera.main.WorldToScreenPoint(pointer));
+		Engine.Step();
+	}
+
+	static string Load(string scene) {
+		int i;
+		if (int.TryParse(scene, out i)) Application.LoadLevel(i); else Application.LoadLevel(scene);
+		Engine.Step();
+		Engine.Step();
+		return "scene " + Application.loadedLevelName;
+	}
+
+	static string Plain(string n) { return n.EndsWith("(Clone)") ? n.Substring(0, n.Length - 7) : n; }
+
+	// Active scene objects named name (or name without "(Clone)"), in creation order.
+	public static List<GameObject> Named(string name, bool activeOnly = true) {
+		return Engine.SceneObjects.Where(g => (g.active || !activeOnly) && (g.name == name || Plain(g.name) == name)).ToList();
+	}
+
+	// click NAME[:K] presses the K-th (from 1) active object of that name as a finger would.
+	static string Click(string arg) {
+		int k = 1, c = arg.LastIndexOf(':');
+		if (c > 0) { k = int.Parse(arg.Substring(c + 1)); arg = arg.Substring(0, c); }
+		List<GameObject> l = Named(arg);
+		if (l.Count < k) return "no active button " + arg;
+		GameObject b = l[k - 1];
+		b.SendMessage("OnPress", true);
+		b.SendMessage("OnClick");
+		b.SendMessage("OnPress", false);
+		Engine.Step();
+		return "";
+	}
+
+	// set OBJECT.Component.field VALUE: an inspector field of a scene object's component.
+	static string Set(string path, string value) {
+		string[] p = path.Split('.');
+		string obj = string.Join(".", p.Take(p.Length - 2)), comp = p[p.Length - 2], field = p[p.Length - 1];
+		GameObject go = Named(obj, false).FirstOrDefault();
+		if (go == null) return "no object " + obj;
+		Component cp = go.GetComponents(typeof(Component)).FirstOrDefault(x => x.GetType().Name == comp);
+		if (cp == null) return "no component " + comp + " on " + obj;
+		FieldInfo f = cp.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		if (f == null) return "no field " + field;
+		Type t = f.FieldType;
+		object v = t == typeof(bool) ? bool.Parse(value) : t == typeof(int) ? int.Parse(value) : t == typeof(float) ? F(value)
+			: t.IsEnum ? Enum.Parse(t, value, true) : (object)value;
+		f.SetValue(cp, v);
+		return "";
+	}
+
+	static string Pos(Component c) {
+		Vector3 p = c.transform.position;
+		return string.Format(CultureInfo.InvariantCulture, "{0}({1:0.#},{2:0.#})", Plain(c.name), p.x, p.y);
+	}
+
+	static IEnumerable<T> All<T>() where T : Component {
+		return UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>();
+	}
+
+	// What a player would see and hear now, and what was printed since the last show.
+	public static string Show() {
+		StringBuilder s = new StringBuilder();
+		s.Append("scene: " + Application.loadedLevelName + " (" + Application.loadedLevel + ")\n");
+		GameManager gm = All<GameManager>().FirstOrDefault();
+		if (gm != null) {
+			s.AppendFormat("level: {0}  score: {1}  sticks left: {2} of {3}  limit: {4}  completed: {5}\n", gm.levelName, (int)gm.score,
+				gm.sticks.Count, gm.originalStickCount, gm.limit, gm.levelCompleted);
+			s.Append("tools:" + string.Concat(All<ToolButton>().Select((t, i) => string.Format(" [{0}] {1} {2} x{3}{4}", i + 1,
+				t.toolInfo.tooltype, t.toolInfo.feature, t.toolInfo.count, t.transform.localScale.x == 0 ? " (gone)" : ""))) + "\n");
+			s.Append("stars: " + All<Star>().Count(x => x.sprite.enabled) + "\n");
+		}
+		foreach (Cannon c in All<Cannon>()) s.Append("cannon: " + Pos(c) + " bullets " + c.availBullets + (c.isAiming ? " aiming power " + c.cannonAim.power : "") + "\n");
+		s.Append("labels:" + string.Concat(All<UILabel>().Where(l => l.enabled && l.text != "" && l.transform.localScale.x != 0).Select(l => " [" + Plain(l.name) + ": " + l.text + "]")) + "\n");
+		s.Append("buttons:" + string.Concat(All<UIButtonMessage>().Where(b => b.transform.localScale.x != 0).Select(b => " " + Plain(b.name))) + "\n");
+		var things = All<Bomb>().Cast<Component>().Concat(All<CannonBullet>()).Concat(All<Cutter>()).Concat(All<Ballbreaker>()).Concat(All<ParticleSystem>());
+		s.Append("objects:" + string.Concat(things.Select(c => " " + Pos(c) + c.GetType().Name)) + "\n");
+		s.Append("bubbles:" + string.Concat(All<SpeechBubble>().Select(b => " [" + Plain(b.name) + (b.label != null ? ": " + b.label.text : "") + "]")) + "\n");
+		if (shown > Engine.Output.Count) shown = 0;
+		string last = null;
+		int n = 0;
+		for (int i = shown; i <= Engine.Output.Count; i++) {
+			string o = i < Engine.Output.Count ? Engine.Output[i] : null;
+			if (o == last) { n++; continue; }
+			if (last != null) s.Append("| " + last + (n > 1 ? " (x" + n + ")" : "") + "\n");
+			last = o;
+			n = 1;
+		}
+		shown = Engine.Output.Count;
+		return s.ToString().TrimEnd('\n');
+	}
+}

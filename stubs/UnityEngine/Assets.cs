@@ -1,0 +1,83 @@
+// Stand-in of the engine's TextAsset, AudioClip, Animation, ParticleSystem, WWW and attributes, written from their callers.
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine {
+	public class TextAsset : Object {
+		public string text;
+		public TextAsset(string text) { this.text = text; }
+	}
+
+	public class AudioClip : Object {
+		public AudioClip(string name) { this.name = name; }
+	}
+
+	public enum AnimationPlayMode { Stop, Queue, Mix }
+
+	// Every clip plays for ClipLength seconds of game time; queued clips follow one another.
+	public class Animation : Behaviour {
+		public static float ClipLength = 1f;
+		float end;
+		public bool isPlaying { get { return Time.time < end; } }
+		public void Play(string clip) { Play(clip, AnimationPlayMode.Stop); }
+		public void Play(string clip, AnimationPlayMode mode) {
+			end = (mode == AnimationPlayMode.Queue ? Math.Max(end, Time.time) : Time.time) + ClipLength;
+		}
+		public void Stop() { end = 0f; }
+	}
+
+	// Alive for Duration seconds of game time after it is created or played.
+	public class ParticleSystem : Component {
+		public static float Duration = 1f;
+		[NonSerialized] float until = Time.time + Duration;
+		public bool enableEmission = true;
+		public void Play() { until = Time.time + Duration; }
+		public void Play(bool withChildren) {
+			foreach (ParticleSystem p in withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this }) p.Play();
+		}
+		public bool IsAlive() { return Time.time < until; }
+		public bool IsAlive(bool withChildren) {
+			if (!withChildren) return IsAlive();
+			foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) if (p.IsAlive()) return true;
+			return false;
+		}
+	}
+
+	public class WWWForm {
+		internal List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+		public void AddField(string name, string value) { fields.Add(new KeyValuePair<string, string>(name, value ?? "")); }
+		public void AddField(string name, int value) { AddField(name, value.ToString()); }
+	}
+
+	// Posts the form over HTTP in the background; isDone once the answer (or an error) is in.
+	public class WWW {
+		static readonly HttpClient http = new HttpClient();
+		readonly Task<string> task;
+		public readonly string url;
+		public WWW(string url, WWWForm form) {
+			this.url = url;
+			task = Task.Run(async () => {
+				using HttpResponseMessage r = await http.PostAsync(url, new FormUrlEncodedContent(form.fields));
+				return await r.Content.ReadAsStringAsync();
+			});
+		}
+		public bool isDone { get { return task.IsCompleted; } }
+		public string text { get { return task.IsCompletedSuccessfully ? task.Result : ""; } }
+		public string error { get { return task.IsFaulted ? task.Exception.InnerException.Message : null; } }
+	}
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute {
+		public Type m_Type0, m_Type1, m_Type2;
+		public RequireComponent(Type t) { m_Type0 = t; }
+		public RequireComponent(Type t0, Type t1) { m_Type0 = t0; m_Type1 = t1; }
+	}
+	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
+	public sealed class ExecuteInEditMode : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class HideInInspector : Attribute { }
+}
