@@ -94,11 +94,11 @@ public static class Build {
 		return c;
 	}
 
-	// An effect template: particles that end by themselves and switch their object off (pooled).
+	// An effect template: particles that end by themselves and then remove their object.
 	public static GameObject Effect(string name) {
 		GameObject go = Obj(name);
 		go.Add<ParticleSystem>();
-		go.Add<CFX_AutoDestructShuriken>().OnlyDeactivate = true;
+		go.Add<CFX_AutoDestructShuriken>();
 		go.Add<CFX_ShurikenThreadFix>();
 		return go;
 	}

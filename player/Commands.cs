@@ -108,7 +108,9 @@ public static class Commands {
 	// What a player would see and hear now, and what was printed since the last show.
 	public static string Show() {
 		StringBuilder s = new StringBuilder();
-		s.Append("scene: " + Application.loadedLevelName + " (" + Application.loadedLevel + ")\n");
+		s.Append("scene: " + Application.loadedLevelName + " (" + Application.loadedLevel + ")");
+		if (Camera.main != null) s.Append("  camera: " + Pos(Camera.main));
+		s.Append("\n");
 		GameManager gm = All<GameManager>().FirstOrDefault();
 		if (gm != null) {
 			s.AppendFormat("level: {0}  score: {1}  sticks left: {2} of {3}  limit: {4}  completed: {5}\n", gm.levelName, (int)gm.score,
@@ -117,11 +119,13 @@ public static class Commands {
 				t.toolInfo.tooltype, t.toolInfo.feature, t.toolInfo.count, t.transform.localScale.x == 0 ? " (gone)" : ""))) + "\n");
 			s.Append("stars: " + All<Star>().Count(x => x.sprite.enabled) + "\n");
 		}
+		if (All<LevelButton>().Any()) s.Append("levels:" + string.Concat(All<LevelButton>().Select(b => " [" + b.levelNo + " " + b.nameLabel.text
+			+ (b.scoreLabel.enabled ? " " + b.scoreLabel.text + " " + new string('*', b.stars.Count(x => x.enabled)) : "") + (b.locked ? " locked" : "") + "]")) + "\n");
 		foreach (Cannon c in All<Cannon>()) s.Append("cannon: " + Pos(c) + " bullets " + c.availBullets + (c.isAiming ? " aiming power " + c.cannonAim.power : "") + "\n");
 		s.Append("labels:" + string.Concat(All<UILabel>().Where(l => l.enabled && l.text != "" && l.transform.localScale.x != 0).Select(l => " [" + Plain(l.name) + ": " + l.text + "]")) + "\n");
 		s.Append("buttons:" + string.Concat(All<UIButtonMessage>().Where(b => b.transform.localScale.x != 0).Select(b => " " + Plain(b.name))) + "\n");
 		var things = All<Bomb>().Cast<Component>().Concat(All<CannonBullet>()).Concat(All<Cutter>()).Concat(All<Ballbreaker>()).Concat(All<ParticleSystem>());
-		s.Append("objects:" + string.Concat(things.Select(c => " " + Pos(c) + c.GetType().Name)) + "\n");
+		s.Append("objects:" + string.Concat(things.Select(c => " " + Pos(c))) + "\n");
 		s.Append("bubbles:" + string.Concat(All<SpeechBubble>().Select(b => " [" + Plain(b.name) + (b.label != null ? ": " + b.label.text : "") + "]")) + "\n");
 		if (shown > Engine.Output.Count) shown = 0;
 		string last = null;

@@ -27,9 +27,11 @@ public class Prefabs {
 
 	Prefabs() {
 		dot = Asset(Sprite("Dot", null, "dot").gameObject);
-		explosion = Asset(Effect("ExplosionEffect"));
+		explosion = Effect("ExplosionEffect");
 		explosion.Add<CFX_Demo_RandomDir>().max = new Vector3(0, 0, 360);
-		Obj("Debris", explosion).Add<CFX_Demo_RandomDirectionTranslate>().speed = 3;
+		CFX_Demo_RandomDirectionTranslate debris = Obj<CFX_Demo_RandomDirectionTranslate>("Debris", explosion);
+		debris.speed = 3; debris.axis = new Vector3(1, 1, 0);
+		Asset(explosion);
 		remoteExplosion = Asset(Effect("RemoteExplosionEffect"));
 		fireGround = Asset(Effect("FireGroundEffect"));
 		fireExplosion = Asset(Effect("FireExplosionEffect"));
@@ -177,13 +179,13 @@ public class Prefabs {
 	GameObject BombTimed(string name, float time) {
 		GameObject g = Obj(name);
 		BombTimed b = g.Add<BombTimed>();
-		b.radius = 6; b.force = 50; b.time = time;
+		b.radius = 4.5f; b.force = 40; b.time = time;
 		b.sprite = Sprite("sprite", g, name.ToLower()).gameObject;
 		RadiusInd r = Obj<RadiusInd>("RadiusInd", g);
-		r.source = dot; r.target = g.transform; r.Radius = 6;
+		r.source = dot; r.target = g.transform; r.Radius = 4.5f;
 		for (int i = 0; i < r.NrOfPoints; i++) {
 			float a = 2 * Mathf.PI * i / r.NrOfPoints;
-			Sprite("Dot", r.gameObject, "dot", 6 * Mathf.Cos(a), 6 * Mathf.Sin(a)).transform.localPosition += new Vector3(0, 0, -1);
+			Sprite("Dot", r.gameObject, "dot", 4.5f * Mathf.Cos(a), 4.5f * Mathf.Sin(a)).transform.localPosition += new Vector3(0, 0, -1);
 		}
 		b.radiusIndicator = r.gameObject;
 		TimedProgress tp = Obj<TimedProgress>("TimedProgress", g, 0, 1.5f);

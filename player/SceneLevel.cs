@@ -8,13 +8,13 @@ public static partial class Scenes {
 	// Builds level n's scene (n 0: no level file, for CustomLevel) and returns its LevelRead.
 	static LevelRead Level(int n) {
 		Prefabs P = Prefabs.Get();
-		Camera cam = Cam("Main Camera", "MainCamera", 3, 8, 16);
+		Camera cam = Cam("MainCamera", "MainCamera", 3, 8, 16);
 		cam.gameObject.Add<Animation>();
 		CameraLimits lim = cam.gameObject.Add<CameraLimits>();
 		Obj("CameraDrive").Add<CameraDrive>();
 		GameObject ui = UIRoot();
 		Camera uiCam = GameObject.FindGameObjectWithTag("UICamera").GetComponent<Camera>();
-		Box(Obj("TouchCollider", null, 0, 0, 5).Tagged("touchcollider"), 4000, 4000, 0.1f, true);
+		Box(Obj("TouchCollider").Tagged("touchcollider"), 4000, 4000, 0.1f, true);
 		Box(Obj("Ground", null, 0, -3).Tagged("ground"), 200, 4);
 		Box(Obj("Water", null, 0, -12).Tagged("water"), 200, 10, 4, true).gameObject.Add<Water>();
 		GameObject bg = Obj("Background", null, 0, 8, 40);
@@ -70,7 +70,7 @@ public static partial class Scenes {
 		lr.CannonSource = P.cannon; lr.CannonFloorSource = P.cannonFloor; lr.CannonClusterSource = P.cannonCluster;
 		lr.gameManager = gm; lr.toolPanel = tp; lr.toolSelection = P.catalogue; lr.buildManager = bm; lr.wallPrefab = P.wall;
 		lr.factor = 1; lr.reverse = false; lr.normalizeNode = false;
-		lr.breakforce = 30; lr.breaktorque = 30;
+		lr.breakforce = 2; lr.breaktorque = 2;
 
 		EffectManager em = Obj<EffectManager>("EffectManager");
 		em.spawnSystem = em.gameObject.Add<CFX_SpawnSystem>();
@@ -90,9 +90,9 @@ public static partial class Scenes {
 		guy.sprite.Add<Animation>();
 		Obj("HelperShadow", null, -12, -1).Add<SimpleFollow>().target = guy.transform;
 		guy.speechBubble = Bubble("HelperBubble", ui, "Boom!");
-		Follow2Dcam f = guy.speechBubble.gameObject.Add<Follow2Dcam>();
-		f.worldCam = cam; f.UICam = uiCam; f.worldPosition = Obj("BubblePoint", guy.gameObject, 0, 4).transform;
 		guy.speechBubble.gameObject.SetActiveRecursively(false);
+		Follow2Dcam f = Label("HelperTag", ui, 0, 0, "Helper").gameObject.Add<Follow2Dcam>();
+		f.worldCam = cam; f.UICam = uiCam; f.worldPosition = Obj("TagPoint", guy.gameObject, 0, 4).transform;
 
 		if (n == 1) {
 			lev_wickerman w = Obj<lev_wickerman>("lev_wickerman", level);

@@ -44,14 +44,14 @@ public static partial class Scenes {
 
 	// The UI root and its camera, far from the game world so that the two never meet.
 	static GameObject UIRoot() {
-		Cam("UI Camera", "UICamera", 0, UIY, 384);
-		GameObject root = Obj("UI Root", null, 0, UIY);
+		Cam("UICamera", "UICamera", 0, UIY, 384);
+		GameObject root = Obj("UIRoot", null, 0, UIY);
 		root.Add<UIPanel>();
 		return root;
 	}
 
 	static void MainMenu() {
-		Camera main = Cam("Main Camera", "MainCamera", 0, 0, 384);
+		Camera main = Cam("MainCamera", "MainCamera", 0, 0, 384);
 		Obj("EntryPoint").Add<EntryPoint>();
 		Camera view = Cam("ViewCamera", "Untagged", 0, 0, 384);
 		view.gameObject.Add<UIDraggableCamera>();
@@ -87,7 +87,7 @@ public static partial class Scenes {
 	}
 
 	static void Purchase() {
-		Cam("Main Camera", "MainCamera", 0, 0, 384);
+		Cam("MainCamera", "MainCamera", 0, 0, 384);
 		GameObject ui = UIRoot();
 		InAppGooglePlay p = Obj<InAppGooglePlay>("InAppGooglePlay");
 		Label("Title", ui, 0, 200, "Unlock all levels");

@@ -305,7 +305,7 @@ void Start () {
 			
 			if(toolMode == LevelCreatorToolMode.BuildWall) {
 				StateBuildWall ss = CreateState (stateBuildWall.gameObject) as StateBuildWall;
-				ss.wallMode = WallMode.Build;
+				ss.wallMode = WallMode.Click;
 				ss.manager = this;
 				
 				activeState = ss;

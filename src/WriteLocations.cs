@@ -28,6 +28,7 @@ public class WriteLocations : MonoBehaviour
             using (XmlTextWriter w = new XmlTextWriter("paikat.xml", Encoding.UTF32))
             {
                 w.WriteStartDocument();
+                w.WriteStartElement("locations");
 
                 foreach (Stick s in gameManager.sticks)
                 {
@@ -43,6 +44,11 @@ public class WriteLocations : MonoBehaviour
 
     void WriteLocation(XmlWriter w, string id, Transform t)
     {
+        w.WriteStartElement("stick");
+        w.WriteAttributeString("id", id);
+        w.WriteAttributeString("x", t.position.x.ToString());
+        w.WriteAttributeString("y", t.position.y.ToString());
+        w.WriteEndElement();
     }
 
 

@@ -149,7 +149,7 @@ namespace UnityEngine {
 			l = new List<FieldInfo>();
 			for (Type b = type; b != null && b.Assembly != typeof(Object).Assembly; b = b.BaseType)
 				foreach (FieldInfo f in b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly && !f.IsNotSerialized && Serializable(f.FieldType))
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && Serializable(f.FieldType))
 						l.Add(f);
 			serialized[type] = l;
 			return l;
@@ -213,7 +213,7 @@ namespace UnityEngine {
 			}
 			for (Type t = src.GetType(); t != typeof(Component) && t != typeof(Behaviour); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsNotSerialized) f.SetValue(dst, CopyValue(f.GetValue(src), map));
+					if (!f.IsDefined(typeof(NonSerializedAttribute), false)) f.SetValue(dst, CopyValue(f.GetValue(src), map));
 		}
 
 		static object CopyValue(object v, Dictionary<Object, Object> map) {
