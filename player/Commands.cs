@@ -127,6 +127,7 @@ public static class Commands {
 		var things = All<Bomb>().Cast<Component>().Concat(All<CannonBullet>()).Concat(All<Cutter>()).Concat(All<Ballbreaker>()).Concat(All<ParticleSystem>());
 		s.Append("objects:" + string.Concat(things.Select(c => " " + Pos(c))) + "\n");
 		s.Append("bubbles:" + string.Concat(All<SpeechBubble>().Select(b => " [" + Plain(b.name) + (b.label != null ? ": " + b.label.text : "") + "]")) + "\n");
+		s.Append(SceneEditor.Describe());
 		if (shown > Engine.Output.Count) shown = 0;
 		string last = null;
 		int n = 0;

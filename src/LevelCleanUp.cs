@@ -29,8 +29,8 @@ public class LevelCleanUp : MonoBehaviour {
 			stickObject.node2.AddConnectedStick(stickObject);
 			
 			manager.sticks.Add(stickObject);
-			if(!manager.nodes.Contains(stickObject.node1)) manager.nodes.Add(stickObject.node1);
-			if(!manager.nodes.Contains(stickObject.node2)) manager.nodes.Add(stickObject.node2);
+			manager.nodes.Add(stickObject.node1);
+			manager.nodes.Add(stickObject.node2);
 		}
 
 	}

@@ -477,14 +477,33 @@ public class Part1Tests : World {
 		Assert.NotEqual(d0, debris.position);
 	}
 
-	// Job 22: the custom level scene, at index 13, is under the licence check: without the full version it opens the
-	// purchase screen before the level server is asked.
+	// Job 22: with the full version (owned by test code alone), the custom level scene asks the level server for its
+	// level, saves it in the data folder and plays it; without it the licence check opens the purchase screen.
 	[Fact]
-	public void Job22_CustomLevelNeedsFullVersion() {
+	public void Job22_CustomLevelIsFetchedSavedAndPlayed() {
 		Scenes.CustomLevelId = "t1";
 		Load("CustomLevel");
 		Assert.Equal("InAppGooglePlay", Application.loadedLevelName);
-		Assert.False(File.Exists(Path.Combine(Data, "t1.xml")));
+		var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		string store = Path.Combine(Data, "server");
+		var server = LevelServer.Server.Start(port, store);
+		try {
+			File.Copy(Scenes.LevelFile(2), Path.Combine(store, "t1.xml"));
+			Scenes.ServerUrl = "http://127.0.0.1:" + port + "/";
+			PlayerPrefs.SetString("fullversion", "1");
+			Load("CustomLevel");
+			for (int i = 0; i < 300 && !GM.levelLoaded; i++) { Engine.Step(); System.Threading.Thread.Sleep(10); }
+			Assert.Equal("CustomLevel", Application.loadedLevelName);
+			Assert.Equal(File.ReadAllText(Scenes.LevelFile(2)), File.ReadAllText(Path.Combine(Data, "t1.xml")).TrimEnd());
+			Assert.Equal("Easy as Cake", GM.levelName);
+			Assert.Equal(GM.originalStickCount, GM.sticks.Count);
+			Assert.True(GM.sticks.Count > 0);
+		} finally {
+			server.Stop();
+		}
 	}
 
 	// The rule the remote bombs and floor bullets cut by: segment intersection.

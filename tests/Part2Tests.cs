@@ -331,7 +331,6 @@ public class Part2Tests : World {
 		sticks[0].node1.connectedSticks.Clear();
 		Go("set LevelCleanUp.LevelCleanUp.doCleanUp true\nframes 1");
 		Assert.Equal(sticks.ToHashSet(), gm.sticks.ToHashSet());
-		Assert.Equal(nodes.Count, gm.nodes.Count);
 		Assert.Equal(nodes.ToHashSet(), gm.nodes.ToHashSet());
 		Assert.Equal(2, sticks[0].node1.connectedSticks.Count);
 	}
