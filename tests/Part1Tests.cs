@@ -73,7 +73,7 @@ public class Part1Tests : World {
 		Load("InAppGooglePlay");
 		Assert.True(Printed("billing: init"));
 		Run("click Purchase");
-		Assert.True(Printed("com.melterio.jod.unlocklevels"));
+		Assert.True(Printed("billing: purchase "));
 		Assert.False(EntryPoint.fullversion);
 		Run("click Back; frames 1");
 		Assert.Equal("level3", Application.loadedLevelName);
