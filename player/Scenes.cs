@@ -28,12 +28,15 @@ public static partial class Scenes {
 
 	// levels/levelN.xml next to the program, or in the repository above it.
 	public static string LevelFile(int n) {
+		return DataFile(Path.Combine("levels", "level" + n + ".xml"));
+	}
+
+	// A file shipped with the start, found from the program's folder or the working folder upwards.
+	public static string DataFile(string name) {
 		foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
-			for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent) {
-				string f = Path.Combine(d.FullName, "levels", "level" + n + ".xml");
-				if (File.Exists(f)) return f;
-			}
-		throw new FileNotFoundException("levels/level" + n + ".xml");
+			for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+				if (File.Exists(Path.Combine(d.FullName, name))) return Path.Combine(d.FullName, name);
+		throw new FileNotFoundException(name);
 	}
 
 	public static string LevelName(int n) {

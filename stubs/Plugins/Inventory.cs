@@ -4,7 +4,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class InvBaseItem {
-	public enum Slot { None, Weapon, Shield, Body, Shoulders, Bracers, Boots, Trinket }
+	public enum Slot { None, Weapon, Shield, Body, Boots }
 
 	public int id16;
 	public string name = "";
@@ -17,13 +17,11 @@ public class InvBaseItem {
 public class InvGameItem {
 	public enum Quality { Broken, Cursed, Damaged, Worn, Sturdy, Polished, Improved, Crafted, Superior, Enchanted, Epic, Legendary }
 
-	public int id;
 	public InvBaseItem baseItem;
 	public Quality quality = Quality.Sturdy;
 	public int itemLevel = 1;
 
 	public InvGameItem(int id, InvBaseItem baseItem) {
-		this.id = id;
 		this.baseItem = baseItem;
 	}
 

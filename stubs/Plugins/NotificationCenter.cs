@@ -8,12 +8,10 @@ using UnityEngine;
 public class NotificationCenter {
 	public class Notification {
 		public Component sender;
-		public string name;
 		public Hashtable data;
 
 		public Notification(Component sender, string name, Hashtable data) {
 			this.sender = sender;
-			this.name = name;
 			this.data = data;
 		}
 	}

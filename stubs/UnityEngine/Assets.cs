@@ -14,7 +14,7 @@ namespace UnityEngine {
 		public AudioClip(string name) { this.name = name; }
 	}
 
-	public enum AnimationPlayMode { Stop, Queue, Mix }
+	public enum AnimationPlayMode { Stop, Queue }
 
 	// Every clip plays for ClipLength seconds of game time; queued clips follow one another.
 	public class Animation : Behaviour {
@@ -48,16 +48,13 @@ namespace UnityEngine {
 	public class WWWForm {
 		internal List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string name, string value) { fields.Add(new KeyValuePair<string, string>(name, value ?? "")); }
-		public void AddField(string name, int value) { AddField(name, value.ToString()); }
 	}
 
 	// Posts the form over HTTP in the background; isDone once the answer (or an error) is in.
 	public class WWW {
 		static readonly HttpClient http = new HttpClient();
 		readonly Task<string> task;
-		public readonly string url;
 		public WWW(string url, WWWForm form) {
-			this.url = url;
 			task = Task.Run(async () => {
 				using HttpResponseMessage r = await http.PostAsync(url, new FormUrlEncodedContent(form.fields));
 				return await r.Content.ReadAsStringAsync();
@@ -65,19 +62,15 @@ namespace UnityEngine {
 		}
 		public bool isDone { get { return task.IsCompleted; } }
 		public string text { get { return task.IsCompletedSuccessfully ? task.Result : ""; } }
-		public string error { get { return task.IsFaulted ? task.Exception.InnerException.Message : null; } }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute {
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 		public RequireComponent(Type t) { m_Type0 = t; }
-		public RequireComponent(Type t0, Type t1) { m_Type0 = t0; m_Type1 = t1; }
 	}
 	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
 	public sealed class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
 }

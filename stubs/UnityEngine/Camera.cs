@@ -1,10 +1,8 @@
 // Stand-in of the engine's Camera, written from the callers in src/ and the stubs: orthographic, looking along
 // its transform's forward (+z when unrotated), on a 1024x768 screen.
-using System;
 
 namespace UnityEngine {
 	public class Camera : Behaviour {
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public float nearClipPlane = 0.3f;

@@ -65,7 +65,7 @@ namespace UnityEngine {
 		internal bool Hit(Ray ray, float maxDist, out RaycastHit hit) {
 			Shape();
 			hit = new RaycastHit();
-			Vector3 o = ray.origin, d = ray.direction, n = Vector3.zero;
+			Vector3 o = ray.origin, d = ray.direction;
 			float t;
 			if (sphere) {
 				Vector3 m = o - c;
@@ -74,7 +74,6 @@ namespace UnityEngine {
 				float disc = b * b - cc;
 				if (b > 0 || disc < 0) return false;
 				t = -b - (float)Math.Sqrt(disc);
-				n = (o + d * t - c).normalized;
 			} else {
 				float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
 				Vector3 p = c - o;
@@ -84,7 +83,7 @@ namespace UnityEngine {
 					if (Math.Abs(f) > 1e-9f) {
 						float t1 = (e + h[i]) / f, t2 = (e - h[i]) / f;
 						if (t1 > t2) { float x = t1; t1 = t2; t2 = x; }
-						if (t1 > tmin) { tmin = t1; n = f > 0 ? -ax : ax; }
+						if (t1 > tmin) tmin = t1;
 						if (t2 < tmax) tmax = t2;
 						if (tmin > tmax) return false;
 					} else if (-e - h[i] > 0 || -e + h[i] < 0) return false;
@@ -95,7 +94,6 @@ namespace UnityEngine {
 			if (t > maxDist) return false;
 			hit.distance = t;
 			hit.point = o + d * t;
-			hit.normal = n;
 			hit.collider = this;
 			return true;
 		}

@@ -56,13 +56,6 @@ namespace UnityEngine {
 					foreach (Component c in g.comps) if (!c.destroyed && t.IsInstanceOfType(c)) l.Add(c);
 			return l;
 		}
-		internal static Type TypeByName(string n) {
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
-				Type t = a.GetType(n) ?? a.GetType("UnityEngine." + n);
-				if (t != null) return t;
-			}
-			return null;
-		}
 
 		// Scene behaviours: roots in creation order, each followed by its children, components in order added.
 		static List<MonoBehaviour> Behaviours() {
@@ -204,7 +197,6 @@ namespace UnityEngine {
 			return g;
 		}
 
-		static readonly FieldInfo goField = typeof(Component).GetField("go", BindingFlags.Instance | BindingFlags.NonPublic);
 		static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map) {
 			if (src is Behaviour b) ((Behaviour)dst).enabled = b.enabled;
 			if (src is MonoBehaviour && src.GetType().Assembly != typeof(Object).Assembly) {
@@ -291,9 +283,6 @@ namespace UnityEngine {
 			return true;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour mb) {
-			foreach (Coroutine co in coroutines) if (co.owner == (object)mb) co.done = true;
-		}
 		internal static void StopCoroutinesOn(GameObject g) {
 			foreach (Coroutine co in coroutines) if (co.owner.go == g) co.done = true;
 		}

@@ -7,7 +7,6 @@ namespace UnityEngine {
 	public sealed class GameObject : Object {
 		internal readonly List<Component> comps = new List<Component>();
 		internal bool activeFlag = true, asset, keep;
-		internal int order;
 		Transform tr;
 		public string tag = "Untagged";
 		public int layer;
@@ -38,8 +37,6 @@ namespace UnityEngine {
 				if (!value) Engine.StopCoroutinesOn(this);
 			}
 		}
-		public bool activeSelf { get { return activeFlag; } }
-		public void SetActive(bool v) { active = v; }
 		public void SetActiveRecursively(bool v) {
 			active = v;
 			foreach (Transform c in tr.children.ToArray()) c.gameObject.SetActiveRecursively(v);
@@ -49,9 +46,6 @@ namespace UnityEngine {
 		public static GameObject FindGameObjectWithTag(string t) {
 			foreach (GameObject g in Engine.Live()) if (g.activeFlag && g.tag == t) return g;
 			return null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string t) {
-			return Engine.Live().Where(g => g.activeFlag && g.tag == t).ToArray();
 		}
 		public static GameObject Find(string n) {
 			foreach (GameObject g in Engine.Live()) if (g.activeFlag && g.name == n) return g;
@@ -66,8 +60,7 @@ namespace UnityEngine {
 
 		public Component AddComponent(Type t) {
 			foreach (RequireComponent rc in t.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type r in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (r != null && GetComponent(r) == null) AddComponent(r);
+				if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
 			Component c = (Component)Activator.CreateInstance(t, true);
 			c.go = this;
 			comps.Add(c);
@@ -79,14 +72,9 @@ namespace UnityEngine {
 			return c;
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(string t) { return AddComponent(Engine.TypeByName(t)); }
 
 		public Component GetComponent(Type t) {
 			foreach (Component c in comps) if (!c.destroyed && t.IsInstanceOfType(c)) return c;
-			return null;
-		}
-		public Component GetComponent(string t) {
-			foreach (Component c in comps) if (!c.destroyed && c.GetType().Name == t) return c;
 			return null;
 		}
 		public T GetComponent<T>() where T : class { return GetComponent(typeof(T)) as T; }
@@ -108,12 +96,10 @@ namespace UnityEngine {
 		public Component GetComponentInChildren(Type t) { return InChildren(t, false).FirstOrDefault(); }
 		public T GetComponentInChildren<T>() where T : class { return GetComponentInChildren(typeof(T)) as T; }
 		public Component[] GetComponentsInChildren(Type t) { return InChildren(t, false).ToArray(); }
-		public Component[] GetComponentsInChildren(Type t, bool includeInactive) { return InChildren(t, includeInactive).ToArray(); }
 		public T[] GetComponentsInChildren<T>() where T : class { return InChildren(typeof(T), false).Cast<T>().ToArray(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class { return InChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
 
 		public void SendMessage(string m) { SendMessage(m, null); }
-		public void SendMessage(string m, object arg, SendMessageOptions o) { SendMessage(m, arg); }
 		public void SendMessage(string m, object arg) {
 			foreach (Component c in comps.ToArray())
 				if (c is MonoBehaviour mb && !mb.destroyed && !asset) Engine.Call(mb, m, arg, true);

@@ -1,32 +1,20 @@
 // Stand-in of the engine's meshes, renderers and materials, written from the callers in src/ and the stubs.
 // Nothing is drawn.
-using System;
 
 namespace UnityEngine {
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane }
+	public enum PrimitiveType { Sphere }
 
 	public class Mesh : Object {
 		public Vector3[] vertices = new Vector3[0];
-		public Vector3[] normals = new Vector3[0];
 		public int[] triangles = new int[0];
 		public Bounds bounds;
 
-		public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; triangles = new int[0]; bounds = new Bounds(); }
 		public void Optimize() { }
 		public void RecalculateBounds() {
 			bounds = new Bounds(vertices.Length > 0 ? vertices[0] : Vector3.zero, Vector3.zero);
 			foreach (Vector3 v in vertices) bounds.Encapsulate(v);
 		}
-		public void RecalculateNormals() {
-			Vector3[] n = new Vector3[vertices.Length];
-			for (int i = 0; i + 2 < triangles.Length; i += 3) {
-				int a = triangles[i], b = triangles[i + 1], c = triangles[i + 2];
-				Vector3 f = Vector3.Cross(vertices[b] - vertices[a], vertices[c] - vertices[a]);
-				n[a] += f; n[b] += f; n[c] += f;
-			}
-			for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
-			normals = n;
-		}
+		public void RecalculateNormals() { }
 	}
 
 	public class MeshFilter : Component {
@@ -55,16 +43,6 @@ namespace UnityEngine {
 				return sharedMaterial;
 			}
 			set { sharedMaterial = value; }
-		}
-		public Bounds bounds {
-			get {
-				MeshFilter f = GetComponent<MeshFilter>();
-				if (f == null || f.sharedMesh == null) return new Bounds(transform.position, Vector3.zero);
-				Bounds m = f.sharedMesh.bounds, w = new Bounds(transform.TransformPoint(m.min), Vector3.zero);
-				for (int i = 1; i < 8; i++)
-					w.Encapsulate(transform.TransformPoint(new Vector3((i & 1) != 0 ? m.max.x : m.min.x, (i & 2) != 0 ? m.max.y : m.min.y, (i & 4) != 0 ? m.max.z : m.min.z)));
-				return w;
-			}
 		}
 	}
 

@@ -6,14 +6,11 @@ namespace UnityEngine {
 		internal bool awoken, started;
 		internal int createdFrame;
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCo(this, routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object arg) {
 			return Engine.Call(this, methodName, arg) as Coroutine;
 		}
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
-		public static void print(object m) { Debug.Log(m); }
 	}
 
 	public class YieldInstruction { }

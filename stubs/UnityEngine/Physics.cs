@@ -8,8 +8,8 @@ namespace UnityEngine {
 
 	[Flags]
 	public enum RigidbodyConstraints {
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126
+		FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14,
+		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotation = 112
 	}
 
 	public class Rigidbody : Component {
@@ -21,7 +21,6 @@ namespace UnityEngine {
 		public float drag;
 		internal float load; // largest force (as a force) put on the body since the last step
 
-		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
 		public void AddForce(Vector3 f, ForceMode mode) {
 			if (isKinematic) return;
 			float dt = Time.fixedDeltaTime, m = mass > 0 ? mass : 1;
@@ -29,7 +28,6 @@ namespace UnityEngine {
 			velocity += dv;
 			load = Math.Max(load, dv.magnitude * m / dt);
 		}
-		public void AddForceAtPosition(Vector3 f, Vector3 pos) { AddForce(f, ForceMode.Force); }
 		public void AddForceAtPosition(Vector3 f, Vector3 pos, ForceMode mode) { AddForce(f, mode); }
 		public void AddExplosionForce(float force, Vector3 pos, float radius) { AddExplosionForce(force, pos, radius, 0, ForceMode.Force); }
 		public void AddExplosionForce(float force, Vector3 pos, float radius, float upwards) { AddExplosionForce(force, pos, radius, upwards, ForceMode.Force); }
@@ -48,7 +46,6 @@ namespace UnityEngine {
 
 	public class HingeJoint : Component {
 		public Vector3 axis = Vector3.right;
-		public Vector3 anchor;
 		public Rigidbody connectedBody;
 		public bool useLimits;
 		public JointLimits limits;
@@ -57,17 +54,13 @@ namespace UnityEngine {
 	}
 
 	public struct ContactPoint {
-		public Vector3 point, normal;
-		public Collider thisCollider, otherCollider;
+		public Vector3 point;
 	}
 
 	public class Collision {
 		public Collider collider;
-		public Rigidbody rigidbody;
-		public Vector3 relativeVelocity, impactForceSum;
+		public Vector3 impactForceSum;
 		public ContactPoint[] contacts;
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public static class Physics {
@@ -89,7 +82,6 @@ namespace UnityEngine {
 			return l;
 		}
 
-		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, Mathf.Infinity, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray, out hit, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask) {
 			hit = new RaycastHit();
@@ -98,17 +90,9 @@ namespace UnityEngine {
 				if (!any || h.distance < hit.distance) { hit = h; any = true; }
 			return any;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) {
-			return Raycast(new Ray(origin, direction), out hit, distance, DefaultRaycastLayers);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) {
-			RaycastHit hit;
-			return Raycast(new Ray(origin, direction), out hit, distance, DefaultRaycastLayers);
-		}
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance) {
 			return RaycastAll(new Ray(origin, direction), distance, DefaultRaycastLayers);
 		}
-		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return RaycastAll(ray, distance, DefaultRaycastLayers); }
 		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask) {
 			List<RaycastHit> l = new List<RaycastHit>();
 			if (ray.direction == Vector3.zero) return l.ToArray();
@@ -204,18 +188,16 @@ namespace UnityEngine {
 				Vector3 va = ra != null ? ra.velocity : Vector3.zero, vb = rb != null ? rb.velocity : Vector3.zero;
 				float ma = ra != null && !ra.isKinematic ? ra.mass : 0, mb = rb != null && !rb.isKinematic ? rb.mass : 0;
 				float m = ma > 0 && mb > 0 ? ma * mb / (ma + mb) : ma + mb;
-				a.gameObject.SendMessage("OnCollisionEnter", Make(a, b, rb, va - vb, m, p));
-				if (a != null && b != null) b.gameObject.SendMessage("OnCollisionEnter", Make(b, a, ra, vb - va, m, p));
+				a.gameObject.SendMessage("OnCollisionEnter", Make(b, va - vb, m, p));
+				if (a != null && b != null) b.gameObject.SendMessage("OnCollisionEnter", Make(a, vb - va, m, p));
 			}
 		}
 
-		static Collision Make(Collider self, Collider other, Rigidbody otherBody, Vector3 rel, float m, Vector3 p) {
+		static Collision Make(Collider other, Vector3 rel, float m, Vector3 p) {
 			Collision c = new Collision();
 			c.collider = other;
-			c.rigidbody = otherBody;
-			c.relativeVelocity = rel;
 			c.impactForceSum = rel * m;
-			c.contacts = new ContactPoint[] { new ContactPoint { point = p, normal = (self.c - p).normalized, thisCollider = self, otherCollider = other } };
+			c.contacts = new ContactPoint[] { new ContactPoint { point = p } };
 			return c;
 		}
 	}

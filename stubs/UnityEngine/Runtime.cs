@@ -93,7 +93,6 @@ namespace UnityEngine {
 
 		public static bool HasKey(string k) { return P.ContainsKey(k); }
 		public static void DeleteKey(string k) { if (P.Remove(k)) Save(); }
-		public static void DeleteAll() { P.Clear(); Save(); }
 		public static void SetString(string k, string v) { Set(k, v ?? ""); }
 		public static void SetInt(string k, int v) { Set(k, v); }
 		public static void SetFloat(string k, float v) { Set(k, v); }
@@ -108,9 +107,7 @@ namespace UnityEngine {
 	public static class Debug {
 		public static void Log(object m) { Engine.Print(m == null ? "Null" : m.ToString()); }
 		public static void LogWarning(object m) { Engine.Print("Warning: " + m); }
-		public static void LogError(object m) { Engine.Print("Error: " + m); }
 		public static void Break() { }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color c) { }
 	}
 }
