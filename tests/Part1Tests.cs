@@ -168,6 +168,7 @@ public class Part1Tests : World {
 		Assert.True(StickAt(3, 9).isInvalid);
 		Assert.Empty(StickAt(3, 9).GetComponents<HingeJoint>());
 		Assert.False(StickAt(1.5f, 3).isInvalid);
+		Assert.True(StickAt(3, 9).transform.position.x < 3);
 		Assert.True(Printed("sound: explosion"));
 	}
 
@@ -219,9 +220,13 @@ public class Part1Tests : World {
 	[Fact]
 	public void Job11_Ballbreaker() {
 		Load("5");
+		int n = Find<ToolButton>().toolInfo.count;
 		Run(Plant + "1.5 3; frames 2");
 		Ballbreaker b = Find<Ballbreaker>();
 		Assert.True(StickAt(1.5f, 3).isInvalid);
+		Assert.Equal(1.5f, b.transform.position.x, 1);
+		Assert.Empty(StickAt(1.5f, 3).GetComponents<HingeJoint>());
+		Assert.Equal(n - 1, Find<ToolButton>().toolInfo.count);
 		Assert.False(StickAt(4.5f, 3).isInvalid);
 		Run("wait 3.5");
 		Assert.InRange(b.renderer.material.color.a, 0.01f, 0.99f);
@@ -324,6 +329,8 @@ public class Part1Tests : World {
 	[Fact]
 	public void Job15_ScoreStarsCompletionAndSaving() {
 		Load("1");
+		Run("frames 1");
+		Assert.Equal(new[] { GM.limit, 80f, 100f }, FindAll<Star>().OrderBy(s => s.starIndex).Select(s => s.starLimit));
 		Run(Plant + "3 11; wait 3.5");
 		Assert.Equal(100 - (int)(2 * 100f / 6), GM.score);
 		Assert.False(GM.levelCompleted);
@@ -341,9 +348,7 @@ public class Part1Tests : World {
 		Run("click Menu");
 		Assert.Contains("[1 The Wicker Man 100% ***]", Run("show"));
 		Assert.Contains("<score>100</score>", File.ReadAllText(Path.Combine(Data, "playinfos.xml"), System.Text.Encoding.Unicode));
-		Assert.Equal(3, new PlayInfoStored { score = 100, starLimit1 = 80, starLimit2 = 100 }.GetStarCount());
-		Assert.Equal(2, new PlayInfoStored { score = 80, starLimit1 = 80, starLimit2 = 100 }.GetStarCount());
-		Assert.Equal(1, new PlayInfoStored { score = 79, starLimit1 = 80, starLimit2 = 100 }.GetStarCount());
+		Assert.Contains("<starLimit2>100</starLimit2>", File.ReadAllText(Path.Combine(Data, "playinfos.xml"), System.Text.Encoding.Unicode));
 	}
 
 	// Job 16: a drag with no tool pans the camera within its limits; a press stops a running camera animation.
@@ -391,6 +396,7 @@ public class Part1Tests : World {
 		Shoot(-28, 3);
 		Run("frames 13; tap 3 3; wait 0.3");
 		Assert.True(Active("CutStickEffect"));
+		Assert.True(Vector3.Distance(new Vector3(0, 1.5f, -1), Named("CutStickEffect").transform.position) < 0.1f);
 		Assert.True(Printed("sound: cannon_shoot"));
 	}
 
@@ -429,6 +435,9 @@ public class Part1Tests : World {
 		Run("wait 3; " + Plant + "-8 3; wait 4");
 		Assert.True(Active("finishFail"));
 		Assert.True(Active("replayArrow") && !Active("nextArrow"));
+		Load("1");
+		Run("set GameManager.GameManager.limit 60; " + Plant + "3 11; wait 3.5; " + Plant + "-8 3; wait 4");
+		Assert.True(Active("finishOk") && Active("nextArrow"));
 		Load("1");
 		Run(Plant + "3 11; wait 3.5; " + Plant + "3 3; wait 4");
 		Assert.True(Active("finishPerfect"));
@@ -471,6 +480,7 @@ public class Part1Tests : World {
 		Run("frames 3");
 		Assert.NotEqual(x, Named("selectToolArrow").transform.localPosition.x);
 		Run(Plant + "3 11; wait 3.1");
+		Assert.NotEqual(0, Find<ParticleSystem>().transform.eulerAngles.z, 1);
 		Transform debris = Named("Debris").transform;
 		Vector3 d0 = debris.position;
 		Run("frames 3");

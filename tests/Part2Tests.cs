@@ -69,6 +69,10 @@ public class Part2Tests : World {
 		Assert.Equal(3, Sticks);
 		Assert.Equal("Insert group", G.GetComponent<CommandHistory>().UndoDescription);
 		Assert.All(G.nodes, n => Assert.Equal(2, n.connectedSticks.Count));
+		Go("point 0 0\npress\ndrag -5 1\nrelease\nclick ToolSelect\npoint -1.5 0\npress\nrelease\nclick ObjectDelete");
+		Go("click ToolNode\npoint -3 0\npress\ndrag -3 0\nrelease");
+		Assert.Equal(3, Sticks);
+		Assert.Empty(G.nodes[3].connectedSticks);
 	}
 
 	[Fact]
@@ -172,6 +176,8 @@ public class Part2Tests : World {
 		Go("frames 1");
 		Assert.False(undo.enabled);
 		Assert.False(undo.collider.enabled);
+		Assert.Empty(G.sticks);
+		Assert.Empty(FindAll<Stick>());
 	}
 
 	[Fact]
@@ -248,7 +254,7 @@ public class Part2Tests : World {
 	public void Job32_ExitNewLevelAndSettings() {
 		EditorWithGroup();
 		string id = LC.LevelID;
-		Go("click Settings");
+		Go("click Play\nframes 1\nclick Stop\nframes 1\nclick Settings");
 		Assert.True(Named("SettingsPanel").active);
 		Go("click CloseSettings");
 		Assert.Null(Named("SettingsPanel"));
@@ -356,6 +362,8 @@ public class Part2Tests : World {
 		int dots = r.transform.childCount;
 		Go("set RadiusInd.RadiusInd.createInEditor true\nframes 1");
 		Assert.Equal(dots + r.NrOfPoints, r.transform.childCount);
+		r.transform.position += Vector3.right;
+		Go("frames 1");
 		Assert.Equal(r.target.position, r.transform.position);
 		IndDistance d = Find<IndDistance>();
 		GameObject old = d.circle;
@@ -363,6 +371,8 @@ public class Part2Tests : World {
 		Assert.True(old == null);
 		Assert.Equal(d.NrOfPoints, d.circle.transform.childCount);
 		Assert.Same(d.transform, d.circle.transform.parent);
+		d.transform.position += Vector3.right;
+		Go("frames 1");
 		Assert.Equal(d.target.position, d.transform.position);
 	}
 
