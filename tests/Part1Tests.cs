@@ -494,15 +494,10 @@ public class Part1Tests : World {
 		Scenes.CustomLevelId = "t1";
 		Load("CustomLevel");
 		Assert.Equal("InAppGooglePlay", Application.loadedLevelName);
-		var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
-		string store = Path.Combine(Data, "server");
-		var server = LevelServer.Server.Start(port, store);
+		var server = StartServer();
 		try {
-			File.Copy(Scenes.LevelFile(2), Path.Combine(store, "t1.xml"));
-			Scenes.ServerUrl = "http://127.0.0.1:" + port + "/";
+			File.Copy(Scenes.LevelFile(2), Path.Combine(Store, "t1.xml"));
+			Scenes.ServerUrl = ServerUrl;
 			PlayerPrefs.SetString("fullversion", "1");
 			Load("CustomLevel");
 			for (int i = 0; i < 300 && !GM.levelLoaded; i++) { Engine.Step(); System.Threading.Thread.Sleep(10); }

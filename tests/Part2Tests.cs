@@ -4,7 +4,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Xml;
 using UnityEngine;
 using Xunit;
@@ -279,24 +278,19 @@ public class Part2Tests : World {
 
 	[Fact]
 	public void Job33_UploadPostsTheLevelToTheServerWithTheFullVersion() {
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
-		string store = Path.Combine(Data, "server");
-		HttpListener server = LevelServer.Server.Start(port, store);
+		HttpListener server = StartServer();
 		try {
 			PlayerPrefs.SetString("fullversion", "1");
 			EditorWithGroup();
 			Go("click Settings\nset NameLabel.UILabel.text Up\nset AuthorLabel.UILabel.text Me");
 			Named("Upload").SendMessage("OnClick");
 			LevelClient client = G.GetComponent<LevelClient>();
-			client.serverUrl = "http://127.0.0.1:" + port + "/";
-			string stored = Path.Combine(store, LC.LevelID + ".xml");
+			client.serverUrl = ServerUrl;
+			string stored = Path.Combine(Store, LC.LevelID + ".xml");
 			for (int i = 0; i < 300 && G.GetComponent<LevelClient>() != null; i++) { Engine.Step(); System.Threading.Thread.Sleep(10); }
 			Assert.Equal("LevelCreator", Application.loadedLevelName);
 			Assert.Equal(SavedLevel(), File.ReadAllText(stored));
-			Assert.Equal(new[] { "Up", "Me" }, File.ReadAllLines(Path.Combine(store, LC.LevelID + ".txt")));
+			Assert.Equal(new[] { "Up", "Me" }, File.ReadAllLines(Path.Combine(Store, LC.LevelID + ".txt")));
 			Assert.Contains("ok", Engine.Output);
 		} finally {
 			server.Stop();

@@ -39,6 +39,18 @@ public abstract class World : IDisposable {
 		return all;
 	}
 
+	// The level server stand-in on a free port of this machine, storing under Data/server; its address in ServerUrl.
+	protected string ServerUrl, Store;
+	protected System.Net.HttpListener StartServer() {
+		var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		ServerUrl = "http://127.0.0.1:" + port + "/";
+		Store = Path.Combine(Data, "server");
+		return LevelServer.Server.Start(port, Store);
+	}
+
 	// Runs frames until cond holds (at most max).
 	protected static void Until(System.Func<bool> cond, int max = 300) {
 		for (int i = 0; i < max && !cond(); i++) Engine.Step();
