@@ -126,6 +126,7 @@ public static class Commands {
 		s.Append("buttons:" + string.Concat(All<UIButtonMessage>().Where(b => b.transform.localScale.x != 0).Select(b => " " + Plain(b.name))) + "\n");
 		var things = All<Bomb>().Cast<Component>().Concat(All<CannonBullet>()).Concat(All<Cutter>()).Concat(All<Ballbreaker>()).Concat(All<ParticleSystem>());
 		s.Append("objects:" + string.Concat(things.Select(c => " " + Pos(c))) + "\n");
+		foreach (HelperGuy h in All<HelperGuy>()) s.Append("helper: " + h.sprite.animation.playing + "\n");
 		s.Append("bubbles:" + string.Concat(All<SpeechBubble>().Select(b => " [" + Plain(b.name) + (b.label != null ? ": " + b.label.text : "") + "]")) + "\n");
 		s.Append(SceneEditor.Describe());
 		if (shown > Engine.Output.Count) shown = 0;

@@ -338,6 +338,7 @@ public class Part1Tests : World {
 		Assert.Equal(0, FindAll<Star>().Count(s => s.sprite.enabled));
 		Run("set GameManager.GameManager.limit 60; frames 2");
 		Assert.True(GM.levelCompleted);
+		Assert.Equal("jump_01", Find<HelperGuy>().sprite.animation.playing);
 		Assert.True(Active("Next"));
 		Assert.False(GM.perfectLabel.enabled);
 		Run(Plant + "3 3; wait 3.5");

@@ -20,12 +20,17 @@ namespace UnityEngine {
 	public class Animation : Behaviour {
 		public static float ClipLength = 1f;
 		float end;
+		[NonSerialized] List<(string clip, float end)> clips = new List<(string, float)>();
 		public bool isPlaying { get { return Time.time < end; } }
+		// The clip a player would see now, or null.
+		public string playing { get { return clips.Find(c => Time.time < c.end).clip; } }
 		public void Play(string clip) { Play(clip, AnimationPlayMode.Stop); }
 		public void Play(string clip, AnimationPlayMode mode) {
-			end = (mode == AnimationPlayMode.Queue ? Math.Max(end, Time.time) : Time.time) + ClipLength;
+			if (mode != AnimationPlayMode.Queue) Stop();
+			end = Math.Max(end, Time.time) + ClipLength;
+			clips.Add((clip, end));
 		}
-		public void Stop() { end = 0f; }
+		public void Stop() { end = 0f; clips.Clear(); }
 	}
 
 	// Alive for Duration seconds of game time after it is created or played.
