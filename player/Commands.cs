@@ -88,7 +88,7 @@ public static class Commands {
 		Component cp = go.GetComponents(typeof(Component)).FirstOrDefault(x => x.GetType().Name == comp);
 		if (cp == null) return "no component " + comp + " on " + obj;
 		FieldInfo f = cp.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-		if (f == null) return "no field " + field;
+		if (f == null || !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) return "no inspector field " + field;
 		Type t = f.FieldType;
 		object v = t == typeof(bool) ? bool.Parse(value) : t == typeof(int) ? int.Parse(value) : t == typeof(float) ? F(value)
 			: t.IsEnum ? Enum.Parse(t, value, true) : (object)value;
