@@ -102,8 +102,4 @@ public static class Build {
 		go.Add<CFX_ShurikenThreadFix>();
 		return go;
 	}
-
-	public static void Set(object o, string field, object value) {
-		o.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(o, value);
-	}
 }

@@ -5,6 +5,47 @@ using UnityEngine;
 using static Build;
 
 public static partial class Scenes {
+	// A GameManager on go, wired to the cameras, the touch collider and the game's state templates.
+	public static GameManager Manager(GameObject go, Camera cam, Camera uiCam, Collider touch) {
+		Prefabs P = Prefabs.Get();
+		GameManager gm = go.Add<GameManager>();
+		gm.cam = cam; gm.UICamera = uiCam; gm.touchCollider = touch;
+		gm.stateInsertBomb = P.stateInsertBomb; gm.statePanZoom = P.statePanZoom; gm.stateCutter = P.stateCutter;
+		gm.stateInsertBallbreaker = P.stateInsertBallbreaker; gm.stateShootCannon = P.stateShootCannon;
+		return gm;
+	}
+
+	// The tool bar, with its tool and detonate button templates; tool clicks go to the GameManager gm.
+	public static ToolPanel Tools(GameObject parent, float x, float y, GameObject gm) {
+		ToolPanel tp = Obj<ToolPanel>("ToolPanel", parent, x, y);
+		tp.gameObject.Add<UIGrid>().cellWidth = 100;
+		GameObject tb = Button("ToolButton", null, 0, 0, gm, "ToolSelected", 90, 90);
+		ToolButton t = tb.Add<ToolButton>();
+		t.sprite = tb.GetComponentInChildren<UISprite>();
+		t.countLabel = Label("Count", tb, 30, -30);
+		tp.toolBtnTemplate = Asset(tb);
+		GameObject det = Obj("ButtonDetonate");
+		det.Add<ButtonDetonate>().btn = Button("Detonate", det, 0, 0, det, "Detonate", 90, 90);
+		tp.detonateBtnTemplate = Asset(det);
+		return tp;
+	}
+
+	public static BuildManager Builder(GameObject parent) {
+		Prefabs P = Prefabs.Get();
+		BuildManager bm = Obj<BuildManager>("BuildManager", parent);
+		bm.woodConstruct = P.wood; bm.ironConstruct = P.iron; bm.stoneConstruct = P.stone;
+		bm.activeConstruct = P.wood;
+		return bm;
+	}
+
+	// A LevelRead that loads a level in play form for gm.
+	public static LevelRead PlayForm(LevelRead lr, GameManager gm, ToolPanel tp, BuildManager bm) {
+		Prefabs P = Prefabs.Get();
+		lr.CannonSource = P.cannon; lr.CannonFloorSource = P.cannonFloor; lr.CannonClusterSource = P.cannonCluster;
+		lr.gameManager = gm; lr.toolPanel = tp; lr.toolSelection = P.catalogue; lr.buildManager = bm; lr.wallPrefab = P.wall;
+		return lr;
+	}
+
 	// Builds level n's scene (n 0: no level file, for CustomLevel) and returns its LevelRead.
 	static LevelRead Level(int n) {
 		Prefabs P = Prefabs.Get();
@@ -24,15 +65,7 @@ public static partial class Scenes {
 		cloud.amplitude = 1; cloud.frequency = 0.1f;
 
 		GameObject level = Obj("Level");
-		GameManager gm = Obj<GameManager>("GameManager", level);
-		gm.cam = cam;
-		gm.UICamera = uiCam;
-		gm.touchCollider = GameObject.FindGameObjectWithTag("touchcollider").collider;
-		gm.stateInsertBomb = P.stateInsertBomb;
-		gm.statePanZoom = P.statePanZoom;
-		gm.stateCutter = P.stateCutter;
-		gm.stateInsertBallbreaker = P.stateInsertBallbreaker;
-		gm.stateShootCannon = P.stateShootCannon;
+		GameManager gm = Manager(Obj("GameManager", level), cam, uiCam, GameObject.FindGameObjectWithTag("touchcollider").collider);
 		gm.scoreView = Label("Score", ui, 0, 340, "0%");
 		gm.levelnameLabel = Label("LevelName", ui, 0, 150);
 		gm.perfectLabel = Label("Perfect", ui, 0, 60, "PERFECT!");
@@ -51,24 +84,10 @@ public static partial class Scenes {
 			s.gameManager = gm; s.starIndex = i; s.blingSound = Clip("bling");
 		}
 
-		ToolPanel tp = Obj<ToolPanel>("ToolPanel", ui, -450, -330);
-		tp.gameObject.Add<UIGrid>().cellWidth = 100;
-		GameObject tb = Button("ToolButton", null, 0, 0, gm.gameObject, "ToolSelected", 90, 90);
-		ToolButton t = tb.Add<ToolButton>();
-		t.sprite = tb.GetComponentInChildren<UISprite>();
-		t.countLabel = Label("Count", tb, 30, -30);
-		tp.toolBtnTemplate = Asset(tb);
-		GameObject det = Obj("ButtonDetonate");
-		ButtonDetonate bd = det.Add<ButtonDetonate>();
-		bd.btn = Button("Detonate", det, 0, 0, det, "Detonate", 90, 90);
-		tp.detonateBtnTemplate = Asset(det);
+		ToolPanel tp = Tools(ui, -450, -330, gm.gameObject);
 
-		BuildManager bm = Obj<BuildManager>("BuildManager", level);
-		bm.woodConstruct = P.wood; bm.ironConstruct = P.iron; bm.stoneConstruct = P.stone;
-		bm.activeConstruct = P.wood;
-		LevelRead lr = Obj<LevelRead>("LevelRead", level);
-		lr.CannonSource = P.cannon; lr.CannonFloorSource = P.cannonFloor; lr.CannonClusterSource = P.cannonCluster;
-		lr.gameManager = gm; lr.toolPanel = tp; lr.toolSelection = P.catalogue; lr.buildManager = bm; lr.wallPrefab = P.wall;
+		BuildManager bm = Builder(level);
+		LevelRead lr = PlayForm(Obj<LevelRead>("LevelRead", level), gm, tp, bm);
 		lr.factor = 1; lr.reverse = false; lr.normalizeNode = false;
 		lr.breakforce = 2; lr.breaktorque = 2;
 

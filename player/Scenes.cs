@@ -46,7 +46,7 @@ public static partial class Scenes {
 	}
 
 	// The UI root and its camera, far from the game world so that the two never meet.
-	static GameObject UIRoot() {
+	public static GameObject UIRoot() {
 		Cam("UICamera", "UICamera", 0, UIY, 384);
 		GameObject root = Obj("UIRoot", null, 0, UIY);
 		root.Add<UIPanel>();
