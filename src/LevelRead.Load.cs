@@ -145,14 +145,12 @@ public partial class LevelRead {
 		foreach(XmlNode o in objects) {
 			string type = Val(o, "type");
 			if(type == "wall") {
-				GameObject wall = Instantiate(wallPrefab) as GameObject;
-				(wall.GetComponent(typeof(WallBlock)) as WallBlock).Set(Place(o, "x1", "y1"), Place(o, "x2", "y2"));
+				GameObject wall = BuildWall(wallPrefab, o, loadedLevelObjects);
 				if(hideWalls) {
 					foreach(Renderer r in wall.GetComponentsInChildren<Renderer>()) {
 						r.enabled = false;
 					}
 				}
-				wall.transform.parent = loadedLevelObjects.transform;
 			}
 			if(type == "cannon") {
 				GameObject c = Instantiate(CannonSourceFor(Val(o, "feature")), Place(o, "x", "y"), Quaternion.identity) as GameObject;
@@ -182,6 +180,13 @@ public partial class LevelRead {
 			gameManager.levelName = levelNameText;
 			gameManager.limit = float.Parse(Val(level, "limit"));
 		}
+	}
+	
+	private GameObject BuildWall(GameObject prefab, XmlNode o, GameObject parent) {
+		GameObject wall = Instantiate(prefab) as GameObject;
+		(wall.GetComponent(typeof(WallBlock)) as WallBlock).Set(Place(o, "x1", "y1"), Place(o, "x2", "y2"));
+		wall.transform.parent = parent.transform;
+		return wall;
 	}
 	
 	private void SetNode(Node node, NodeInfo ni) {
@@ -214,9 +219,7 @@ public partial class LevelRead {
 		foreach(XmlNode o in objects) {
 			string type = Val(o, "type");
 			if(type == "wall") {
-				GameObject wall = Instantiate(m.stateBuildWall.wallPrefab) as GameObject;
-				(wall.GetComponent(typeof(WallBlock)) as WallBlock).Set(Place(o, "x1", "y1"), Place(o, "x2", "y2"));
-				wall.transform.parent = m.editorObjects.transform;
+				BuildWall(m.stateBuildWall.wallPrefab, o, m.editorObjects);
 			}
 			if(type == "cannon") {
 				GameObject go = Instantiate(CannonSourceFor(Val(o, "feature"))) as GameObject;
