@@ -20,10 +20,7 @@ public static class Commands {
 			case "point": Point(F(a[1]), F(a[2])); return "";
 			case "press": Input.SetButton(true); Engine.Step(); return "";
 			case "release": Input.SetButton(false); Engine.Step(); return "";
-			case "drag":
-				Vector3 from = pointer, to = new Vector3(F(a[1]), F(a[2]), 0);
-				for (int i = 1; i <= 5; i++) Point(from.x + (to.x - from.x) * i / 5, from.y + (to.y - from.y) * i / 5);
-				return "";
+			case "drag": Drag(F(a[1]), F(a[2])); return "";
 			case "tap": Point(F(a[1]), F(a[2])); Run("press"); Run("release"); return "";
 			case "click": return Click(a[1]);
 			case "frames": Frames(int.Parse(a[1])); return "";
@@ -31,7 +28,7 @@ public static class Commands {
 			case "set": return Set(a[1], string.Join(" ", a.Skip(2)));
 			case "load": return Load(a[1]);
 			case "show": return Show();
-			case "quit": return null;
+			case "quit": Engine.Quit(); return null;
 			}
 			return "unknown command: " + a[0] + " (point X Y, press, release, drag X Y, tap X Y, click NAME[:K], frames N, wait S, set OBJ.Component.field VALUE, load SCENE, show, quit)";
 		} catch (Exception e) {
@@ -50,6 +47,20 @@ public static class Commands {
 		Engine.Step();
 	}
 
+	// Moves a held finger to world point (x, y): it rests a frame, then goes in steps of at most half a unit, each the screen
+	// point of (x, y) as the camera stood when the drag began, so that a dragged point stays under the finger.
+	static void Drag(float x, float y) {
+		Engine.Step();
+		Camera cam = Camera.main;
+		Vector3 from = cam.WorldToScreenPoint(pointer), to = cam.WorldToScreenPoint(new Vector3(x, y, 0));
+		int n = Math.Max(1, (int)Math.Ceiling(Vector2.Distance(new Vector2(pointer.x, pointer.y), new Vector2(x, y)) / 0.5f));
+		pointer = new Vector3(x, y, 0);
+		for (int i = 1; i <= n; i++) {
+			Input.SetMouse(from + (to - from) * ((float)i / n));
+			Engine.Step();
+		}
+	}
+
 	static string Load(string scene) {
 		int i;
 		if (int.TryParse(scene, out i)) Application.LoadLevel(i); else Application.LoadLevel(scene);
@@ -65,11 +76,17 @@ public static class Commands {
 		return Engine.SceneObjects.Where(g => (g.active || !activeOnly) && (g.name == name || Plain(g.name) == name)).ToList();
 	}
 
-	// click NAME[:K] presses the K-th (from 1) active object of that name as a finger would.
+	// A button a finger can hit: shown, with its collider on.
+	static bool Hittable(GameObject g) {
+		return g.collider != null && g.collider.enabled && g.transform.lossyScale.x != 0;
+	}
+
+	// click NAME[:K] presses the K-th (from 1) button of that name that a finger can hit, a frame after the last command.
 	static string Click(string arg) {
 		int k = 1, c = arg.LastIndexOf(':');
 		if (c > 0) { k = int.Parse(arg.Substring(c + 1)); arg = arg.Substring(0, c); }
-		List<GameObject> l = Named(arg);
+		Engine.Step();
+		List<GameObject> l = Named(arg).Where(Hittable).ToList();
 		if (l.Count < k) return "no active button " + arg;
 		GameObject b = l[k - 1];
 		b.SendMessage("OnPress", true);
@@ -79,10 +96,14 @@ public static class Commands {
 		return "";
 	}
 
-	// set OBJECT.Component.field VALUE: an inspector field of a scene object's component.
+	static readonly string[] authorTools = { "WriteLocations", "LevelCleanUp", "MeshTest", "IndDistance", "RadiusInd" };
+
+	// set OBJECT.Component.field VALUE: an inspector field of a scene author's tool, or typing into a label (UILabel.text).
 	static string Set(string path, string value) {
 		string[] p = path.Split('.');
 		string obj = string.Join(".", p.Take(p.Length - 2)), comp = p[p.Length - 2], field = p[p.Length - 1];
+		if (!authorTools.Contains(comp) && !(comp == "UILabel" && field == "text"))
+			return "can't set " + comp + "." + field + ": only " + string.Join(", ", authorTools) + " fields and UILabel.text";
 		GameObject go = Named(obj, false).FirstOrDefault();
 		if (go == null) return "no object " + obj;
 		Component cp = go.GetComponents(typeof(Component)).FirstOrDefault(x => x.GetType().Name == comp);
@@ -109,7 +130,9 @@ public static class Commands {
 	public static string Show() {
 		StringBuilder s = new StringBuilder();
 		s.Append("scene: " + Application.loadedLevelName + " (" + Application.loadedLevel + ")");
-		if (Camera.main != null) s.Append("  camera: " + Pos(Camera.main));
+		Camera main = Camera.main;
+		if (main != null) s.Append("  camera: " + Pos(main) + (main.animation != null && main.animation.isPlaying ? " playing " + main.animation.playing : ""));
+		foreach (LevelSelection ls in All<LevelSelection>()) s.Append("  view: " + Pos(ls.viewCamera));
 		s.Append("\n");
 		GameManager gm = All<GameManager>().FirstOrDefault();
 		if (gm != null) {
@@ -123,11 +146,18 @@ public static class Commands {
 			+ (b.scoreLabel.enabled ? " " + b.scoreLabel.text + " " + new string('*', b.stars.Count(x => x.enabled)) : "") + (b.locked ? " locked" : "") + "]")) + "\n");
 		foreach (Cannon c in All<Cannon>()) s.Append("cannon: " + Pos(c) + " bullets " + c.availBullets + (c.isAiming ? " aiming power " + c.cannonAim.power : "") + "\n");
 		s.Append("labels:" + string.Concat(All<UILabel>().Where(l => l.enabled && l.text != "" && l.transform.localScale.x != 0).Select(l => " [" + Plain(l.name) + ": " + l.text + "]")) + "\n");
-		s.Append("buttons:" + string.Concat(All<UIButtonMessage>().Where(b => b.transform.localScale.x != 0).Select(b => " " + Plain(b.name))) + "\n");
+		s.Append("buttons:" + string.Concat(All<UIButtonMessage>().Where(b => Hittable(b.gameObject)).Select(b => " " + Plain(b.name))) + "\n");
 		var things = All<Bomb>().Cast<Component>().Concat(All<CannonBullet>()).Concat(All<Cutter>()).Concat(All<Ballbreaker>()).Concat(All<ParticleSystem>());
 		s.Append("objects:" + string.Concat(things.Select(c => " " + Pos(c))) + "\n");
 		foreach (HelperGuy h in All<HelperGuy>()) s.Append("helper: " + h.sprite.animation.playing + "\n");
-		s.Append("bubbles:" + string.Concat(All<SpeechBubble>().Select(b => " [" + Plain(b.name) + (b.label != null ? ": " + b.label.text : "") + "]")) + "\n");
+		s.Append("bubbles:" + string.Concat(All<SpeechBubble>().Where(b => b.label == null || b.label.gameObject.active).Select(b => " [" + Plain(b.name) + (b.label != null ? ": " + b.label.text : "") + "]")) + "\n");
+		foreach (MeshTest m in All<MeshTest>().Where(x => x.shapes != null)) {
+			Mesh mesh = m.shapes.GetComponent<MeshFilter>().mesh;
+			s.Append("ground mesh: " + mesh.vertices.Length + " vertices, " + mesh.triangles.Length / 3 + " triangles\n");
+		}
+		foreach (RadiusInd r in All<RadiusInd>()) s.Append("indicator: " + Pos(r) + " dots " + r.transform.childCount + "\n");
+		foreach (IndDistance d in All<IndDistance>()) s.Append("indicator: " + Pos(d) + " dots " + (d.circle != null ? d.circle.transform.childCount : 0) + "\n");
+		foreach (InvAttachmentPoint p in All<InvAttachmentPoint>()) s.Append("attachment point: " + Pos(p) + string.Concat(p.transform.Cast<Transform>().Select(t => " " + Pos(t))) + "\n");
 		s.Append(SceneEditor.Describe());
 		if (shown > Engine.Output.Count) shown = 0;
 		string last = null;

@@ -84,7 +84,8 @@ public class Prefabs {
 		Sprite("sprite", cutter, "cutter");
 		Asset(cutter);
 
-		ballbreaker = Obj("Ballbreaker");
+		// Away from the level: the preview made from it keeps its collider until the end of its first frame.
+		ballbreaker = Obj("Ballbreaker", null, 0, -1000);
 		GameObject pivot = Obj("pivot", ballbreaker, 0, 4);
 		GameObject ball = Obj("ball", ballbreaker);
 		Ballbreaker bb = ball.Add<Ballbreaker>();

@@ -11,9 +11,10 @@ public static class Program {
 		while ((line = Console.ReadLine()) != null) {
 			if (Console.IsInputRedirected) Console.WriteLine("> " + line);
 			string r = Commands.Run(line);
-			if (r == null) break;
+			if (r == null) return 0;
 			if (r != "") Console.WriteLine(r);
 		}
+		Commands.Run("quit");
 		return 0;
 	}
 }

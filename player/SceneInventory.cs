@@ -8,21 +8,24 @@ public static class SceneInventory {
 		InvDatabase db = Obj<InvDatabase>("ItemDatabase");
 		string[] names = { "Sword", "Shield", "Armor", "Boots" };
 		InvBaseItem.Slot[] slots = { InvBaseItem.Slot.Weapon, InvBaseItem.Slot.Shield, InvBaseItem.Slot.Body, InvBaseItem.Slot.Boots };
-		for (int i = 0; i < 4; i++) db.items.Add(new InvBaseItem { id16 = i, name = names[i], slot = slots[i], minItemLevel = 1, maxItemLevel = 10 });
 		GameObject hero = Obj("Hero");
 		InvEquipment eq = hero.Add<InvEquipment>();
 		hero.Add<EquipItems>().itemIDs = new[] { 0, 2 };
-		Obj<InvAttachmentPoint>("WeaponPoint", hero, 1, 0).slot = InvBaseItem.Slot.Weapon;
+		for (int i = 0; i < 4; i++) {
+			GameObject model = Asset(Sprite(names[i] + "Model", null, "item_" + names[i].ToLower()).gameObject);
+			db.items.Add(new InvBaseItem { id16 = i, name = names[i], slot = slots[i], minItemLevel = 1, maxItemLevel = 10, attachment = model });
+			Obj<InvAttachmentPoint>(slots[i] + "Point", hero, 1, 40 - 30 * i).slot = slots[i];
+		}
 		Button("EquipRandom", null, 0, -300, null, "", 160, 60).Add<EquipRandomItem>().equipment = eq;
 		UIItemStorage bag = Obj<UIItemStorage>("Bag");
 		for (int i = 0; i < 4; i++) {
 			UIEquipmentSlot s = Obj<UIEquipmentSlot>(slots[i] + "Slot", null, -300, 200 - 100 * i);
-			s.equipment = eq; s.slot = slots[i]; s.label = Label("Item", s.gameObject, 0, 0);
+			s.equipment = eq; s.slot = slots[i]; s.label = Label(s.name + "Item", s.gameObject, 0, 0);
 			Box(s.gameObject, 80, 80);
 		}
 		for (int i = 0; i < 2; i++) {
 			UIStorageSlot s = Obj<UIStorageSlot>("BagSlot" + i, null, 100 + 100 * i, 0);
-			s.storage = bag; s.slot = i; s.label = Label("Item", s.gameObject, 0, 0);
+			s.storage = bag; s.slot = i; s.label = Label(s.name + "Item", s.gameObject, 0, 0);
 			Box(s.gameObject, 80, 80);
 		}
 	}

@@ -50,7 +50,7 @@ public static partial class Scenes {
 	static LevelRead Level(int n) {
 		Prefabs P = Prefabs.Get();
 		Camera cam = Cam("MainCamera", "MainCamera", 3, 8, 16);
-		cam.gameObject.Add<Animation>();
+		cam.gameObject.Add<Animation>().Play("intro");
 		CameraLimits lim = cam.gameObject.Add<CameraLimits>();
 		Obj("CameraDrive").Add<CameraDrive>();
 		GameObject ui = UIRoot();

@@ -83,7 +83,7 @@ public static partial class Scenes {
 			lb.scoreLabel = Label("Score", b, 0, -70);
 			lb.stars = new UISprite[3];
 			for (int s = 0; s < 3; s++) lb.stars[s] = Sprite("Star" + (s + 1), b, "star", -40 + 40 * s, -40);
-			lb.lockSprite = Sprite("Lock", b, "tex_lock");
+			if (i > 9) lb.lockSprite = Sprite("Lock", b, "tex_lock");
 		}
 		ls.unlockBtn = Button("Unlock", null, 400, -330, ls.gameObject, "UnlockClicked");
 		Button("Editor", null, -400, -330, ls.gameObject, "LevelEditorClicked");

@@ -46,7 +46,7 @@ public class Cutter : MonoBehaviour {
 					float[] p = new float[3] { 0, transform.position.x, transform.position.y };
 					// This is segment distance, not line distance, so the cutter must be within
 					// 0.5 of the stick itself, not of its extension past a node.
-					if(LineToPointDistance2D(a, b, p, true) < 0.5f) {
+					if(cutterToolInfo.count > 0 && LineToPointDistance2D(a, b, p, true) < 0.5f) {
 						// Cut
 						cutterToolInfo.count -= 1;
 						CutStick(s, transform.position);

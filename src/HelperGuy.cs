@@ -46,7 +46,6 @@ public class HelperGuy : MonoBehaviour {
 
 	
 	public void PlayRandomAnim(string[] anims, bool stop) {
-		lastGroup = anims;
 		int r = (int)(anims.Length * UnityEngine.Random.value);
 		
 		string next = anims[r];
@@ -54,6 +53,7 @@ public class HelperGuy : MonoBehaviour {
 		if(stop) {
 			StopIfIdle();
 		}
+		lastGroup = anims;
 		
 		sprite.animation.Play(next, AnimationPlayMode.Queue);
 	}

@@ -27,7 +27,7 @@ public class SpeechBubble : MonoBehaviour
 
     public void Show(float duration, float delay)
     {
-        gameObject.SetActiveRecursively(true);
+        gameObject.active = true;
         isTimed = false;
       
         if (duration > 0)

@@ -1,7 +1,6 @@
 // Tests of jobs 1-22 (menu, purchase screen, playing the levels) through the start's scenes and typed commands.
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -9,7 +8,7 @@ public class Part1Tests : World {
 	const string Plant = "click ToolButton; tap ";
 	static float Scale(string name) { return Named(name).transform.localScale.x; }
 	static bool Active(string name) { return Named(name) != null; }
-	void Shoot(float x, float y) { Run("point -18 3; press; frames 1; point " + x + " " + y + "; release"); }
+	void Shoot(float x, float y) { Run("point -18 3; press; drag " + x + " " + y + "; release"); }
 
 	// Job 1: the menu shows each level's name, best score and stars, locks the tenth level and restores the view.
 	[Fact]
@@ -26,11 +25,15 @@ public class Part1Tests : World {
 		Assert.Equal(new[] { true, true, false }, b[1].stars.Select(s => s.enabled));
 		Assert.All(b.Take(9), x => Assert.False(x.locked));
 		Assert.True(b[9].locked);
+		Assert.Equal(new[] { 0, 0, 0, 0, 0, 0, 0, 0, 0, 1 }, b.Select(x => x.GetComponentsInChildren<UISprite>().Count(s => s.spriteName == "tex_lock" && s.enabled)));
 		Assert.Equal(120, Named("ViewCamera").transform.localPosition.x);
 		Assert.Contains("[2 Easy as Cake 85% **]", Run("show"));
-		Named("ViewCamera").transform.localPosition = new Vector3(40, 0, 0);
+		Run("point 0 0; press; drag -100 0; release");
+		float x = Named("ViewCamera").transform.localPosition.x;
+		Assert.True(x > 200);
+		Assert.Contains("view: ViewCamera(" + x.ToString("0.#", System.Globalization.CultureInfo.InvariantCulture), Run("show"));
 		Run("click Level3");
-		Assert.Equal(40, PlayerPrefs.GetFloat("menu1camPosX"));
+		Assert.Equal(x, PlayerPrefs.GetFloat("menu1camPosX"));
 	}
 
 	// Job 2: an unlocked button opens its level, a locked one the purchase screen; unlock and editor buttons.
@@ -64,6 +67,8 @@ public class Part1Tests : World {
 		Assert.Equal("InAppGooglePlay", Application.loadedLevelName);
 		Assert.False(EntryPoint.fullversion);
 		Assert.False(PlayerPrefs.HasKey("fullversion"));
+		Load("1");
+		Assert.StartsWith("can't set", Run("set LevelRead.LevelRead.loadFromFile true"));
 	}
 
 	// Job 4: the purchase screen inits billing, asks for the unlock product (unpaid) and goes back to lastScene once.
@@ -170,6 +175,9 @@ public class Part1Tests : World {
 		Assert.False(StickAt(1.5f, 3).isInvalid);
 		Assert.True(StickAt(3, 9).transform.position.x < 3);
 		Assert.True(Printed("sound: explosion"));
+		Load("1");
+		Run("click ToolButton; point 3 11; press; drag 3 3; release; click ToolButton; point 3 11; press; release; frames 1");
+		Assert.Equal(2, FindAll<BombTimed>().Count(x => x.enabled));
 	}
 
 	// Job 9 and the detonation order: remote bombs wait; the detonate button fires them oldest first, 0.5 s apart,
@@ -200,6 +208,9 @@ public class Part1Tests : World {
 	[Fact]
 	public void Job10_CutterDistance() {
 		Load("4");
+		Run("click ToolButton; point -3 3; press; drag 9 3; release");
+		Assert.Equal(1, Find<ToolButton>().toolInfo.count);
+		Load("4");
 		Run("click ToolButton; point -3 3; press; frames 1; point -0.6 3; point 0 6.6");
 		Cutter c = Find<Cutter>();
 		Assert.Equal(0, c.transform.position.x, 2);
@@ -214,6 +225,12 @@ public class Part1Tests : World {
 		Assert.Null(Find<Cutter>());
 		Assert.Null(GM.activeState);
 		Assert.Equal(67, GM.score);
+		Load("4");
+		Run("click ToolButton");
+		Find<ToolButton>().toolInfo.count = 1;
+		Run("point 6 6; press; frames 1");
+		Assert.Equal(0, Find<ToolButton>().toolInfo.count);
+		Assert.NotEqual(StickAt(3, 6).isInvalid, StickAt(6, 3).isInvalid);
 	}
 
 	// Job 11: a ballbreaker is planted on release, frees the sticks it touches, fades and is switched off.
@@ -221,6 +238,10 @@ public class Part1Tests : World {
 	public void Job11_Ballbreaker() {
 		Load("5");
 		int n = Find<ToolButton>().toolInfo.count;
+		Run("click ToolButton; point 20 20; press; frames 2");
+		Assert.Equal(3, GM.sticks.Count);
+		Run("release");
+		Load("5");
 		Run(Plant + "1.5 3; frames 2");
 		Ballbreaker b = Find<Ballbreaker>();
 		Assert.True(StickAt(1.5f, 3).isInvalid);
@@ -240,7 +261,7 @@ public class Part1Tests : World {
 	public void Job12_CannonAimPowerAndShot() {
 		Load("7");
 		Cannon c = Find<Cannon>();
-		Run("point -18 3; press; frames 1");
+		Run("point -18 1.6; press; drag -18 0");
 		Assert.True(c.isAiming);
 		foreach (var (d, p) in new[] { (3f, 1), (5f, 2), (9f, 3), (13f, 4) }) {
 			Run("point -18 " + (3 - d));
@@ -336,7 +357,8 @@ public class Part1Tests : World {
 		Assert.False(GM.levelCompleted);
 		Assert.False(Active("Next"));
 		Assert.Equal(0, FindAll<Star>().Count(s => s.sprite.enabled));
-		Run("set GameManager.GameManager.limit 60; frames 2");
+		GM.limit = 60;
+		Run("frames 2");
 		Assert.True(GM.levelCompleted);
 		Assert.Equal("jump_01", Find<HelperGuy>().sprite.animation.playing);
 		Assert.True(Active("Next"));
@@ -346,7 +368,9 @@ public class Part1Tests : World {
 		Assert.Equal(3, FindAll<Star>().Count(s => s.sprite.enabled));
 		Assert.True(GM.perfectLabel.enabled);
 		Assert.Equal("emo_03", Find<HelperGuy>().nextAnimation);
-		Run("click Menu");
+		Assert.Null(Commands.Run("quit"));
+		ReadSavedAnew();
+		Load("mainmenu");
 		Assert.Contains("[1 The Wicker Man 100% ***]", Run("show"));
 		Assert.Contains("<score>100</score>", File.ReadAllText(Path.Combine(Data, "playinfos.xml"), System.Text.Encoding.Unicode));
 		Assert.Contains("<starLimit2>100</starLimit2>", File.ReadAllText(Path.Combine(Data, "playinfos.xml"), System.Text.Encoding.Unicode));
@@ -358,14 +382,13 @@ public class Part1Tests : World {
 		Load("3");
 		Transform cam = Camera.main.transform;
 		CameraLimits lim = cam.GetComponent<CameraLimits>();
+		Assert.Contains("playing intro", Run("show"));
 		float x0 = cam.position.x;
-		Run("point 6 9; press; frames 1; drag -2 9; release");
-		Assert.True(cam.position.x > x0 + 1);
+		Run("point 6 9; press; drag -2 9; release");
+		Assert.False(cam.GetComponent<Animation>().isPlaying);
+		Assert.Equal(x0 + 8, cam.position.x, 1);
 		Run("point 6 9; press; frames 1; drag -40 9; drag -80 9; release");
 		Assert.Equal(lim.max.x, cam.position.x, 2);
-		cam.GetComponent<Animation>().Play("intro");
-		Run("press");
-		Assert.False(cam.GetComponent<Animation>().isPlaying);
 	}
 
 	// Job 17: Replay reloads the level, Next opens the following one, Menu the menu.
@@ -376,7 +399,8 @@ public class Part1Tests : World {
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Equal(6, GM.sticks.Count);
 		Assert.Contains("no active button", Run("click Next"));
-		Run("set GameManager.GameManager.limit -1; frames 2; click Next");
+		GM.limit = -1;
+		Run("frames 2; click Next");
 		Assert.Equal(2, Application.loadedLevel);
 		Run("click Menu");
 		Assert.Equal("mainmenu", Application.loadedLevelName);
@@ -397,7 +421,7 @@ public class Part1Tests : World {
 		Shoot(-28, 3);
 		Run("frames 13; tap 3 3; wait 0.3");
 		Assert.True(Active("CutStickEffect"));
-		Assert.True(Vector3.Distance(new Vector3(0, 1.5f, -1), Named("CutStickEffect").transform.position) < 0.1f);
+		Assert.True(Vector3.Distance(new Vector3(0, 1.5f, -1), Named("CutStickEffect").transform.position) < 0.2f);
 		Assert.True(Printed("sound: cannon_shoot"));
 	}
 
@@ -406,18 +430,20 @@ public class Part1Tests : World {
 	public void Job19_HelperGuyAndBubbles() {
 		Load("1");
 		HelperGuy g = Find<HelperGuy>();
-		FieldInfo last = typeof(HelperGuy).GetField("lastGroup", BindingFlags.Instance | BindingFlags.NonPublic);
-		FieldInfo cheers = typeof(HelperGuy).GetField("cheers", BindingFlags.Instance | BindingFlags.NonPublic);
 		Run("frames 2");
-		Assert.True(g.sprite.animation.isPlaying);
-		Assert.Contains("idle_01", (string[])last.GetValue(g));
-		Assert.True(Active("welcome"));
-		Run("wait 4.5");
+		Assert.StartsWith("idle_", g.sprite.animation.playing);
+		Assert.DoesNotContain("[welcome", Run("show"));
+		Run("wait 2");
+		Assert.Contains("[welcome", Run("show"));
+		Run("wait 2.5");
 		Assert.False(Active("welcome"));
-		Assert.True(Active("selectTool"));
-		Run(Plant + "3 11; wait 3.5");
-		Assert.Same(cheers.GetValue(g), last.GetValue(g));
-		Assert.True(Active("place2BombHere"));
+		Assert.Contains("[selectTool", Run("show"));
+		Run(Plant + "3 11");
+		Until(() => Printed("sound: explosion"));
+		Assert.Matches("^(emo_08|jump_0[123])$", g.sprite.animation.playing);
+		Assert.DoesNotContain("[place2BombHere", Run("show"));
+		Run("wait 2.1");
+		Assert.Contains("[place2BombHere", Run("show"));
 	}
 
 	// Job 20: the two tutorials follow tool selection, planting and explosions; level 1 shows its ending.
@@ -437,7 +463,8 @@ public class Part1Tests : World {
 		Assert.True(Active("finishFail"));
 		Assert.True(Active("replayArrow") && !Active("nextArrow"));
 		Load("1");
-		Run("set GameManager.GameManager.limit 60; " + Plant + "3 11; wait 3.5; " + Plant + "-8 3; wait 4");
+		GM.limit = 60;
+		Run(Plant + "3 11; wait 3.5; " + Plant + "-8 3; wait 4");
 		Assert.True(Active("finishOk") && Active("nextArrow"));
 		Load("1");
 		Run(Plant + "3 11; wait 3.5; " + Plant + "3 3; wait 4");

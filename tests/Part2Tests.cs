@@ -36,9 +36,9 @@ public class Part2Tests : World {
 		Assert.Equal(0f, Time.timeScale);
 		Go("click StickGroupButton\npoint 1 1\npress\nrelease\nclick ToolWall\nclick Play\nclick Stop\nclick Exit");
 		string id = PlayerPrefs.GetString("levelToLoadInEditor");
-		Go("load LevelCreator");
+		Go("load 1\nload LevelCreator\nframes 2");
 		Assert.Equal(id, LC.LevelID);
-		Assert.Equal(3, G.nodes.Count);
+		Assert.Equal(new[] { new Vector3(0, 0, 0), new Vector3(6, 0, 0), new Vector3(3, 6, 0) }, G.nodes.Select(n => n.transform.position));
 		Assert.Equal(3, Sticks);
 		Assert.Equal(LevelCreatorToolMode.BuildWall, G.toolMode);
 	}
@@ -160,6 +160,8 @@ public class Part2Tests : World {
 		Go("load LevelCreator\nframes 1");
 		UISprite undo = Named("Undo").GetComponent<UISprite>();
 		Assert.False(undo.enabled);
+		Assert.Contains("no active button", Run("click Undo"));
+		Assert.DoesNotContain(" Undo", Run("show").Split('\n').Single(l => l.StartsWith("buttons:")));
 		Go("click StickGroupButton\npoint 1 1\npress\nrelease\nframes 1");
 		Assert.True(undo.enabled);
 		Go("click ToolNode\npoint 3 6\npress\ndrag 4 13\nrelease");
@@ -341,6 +343,8 @@ public class Part2Tests : World {
 		Go("set MeshTest.MeshTest.loadMeshes true\nframes 1");
 		MeshTest m = Find<MeshTest>();
 		Assert.True(Printed("Nodes 3"));
+		Assert.Matches("ground mesh: [1-9][0-9]* vertices, [1-9][0-9]* triangles", Run("show"));
+		Assert.True(File.Exists(Path.Combine(AppContext.BaseDirectory, "player", "grounds.xml")));
 		Assert.Equal(3, m.shapes.transform.childCount);
 		Mesh mesh = m.shapes.GetComponent<MeshFilter>().mesh;
 		Assert.True(mesh.triangles.Length >= 3 * 3 * 2);
@@ -356,6 +360,7 @@ public class Part2Tests : World {
 		int dots = r.transform.childCount;
 		Go("set RadiusInd.RadiusInd.createInEditor true\nframes 1");
 		Assert.Equal(dots + r.NrOfPoints, r.transform.childCount);
+		Assert.Contains("dots " + (dots + r.NrOfPoints), Run("show"));
 		r.transform.position += Vector3.right;
 		Go("frames 1");
 		Assert.Equal(r.target.position, r.transform.position);
@@ -386,32 +391,29 @@ public class Part2Tests : World {
 	[Fact]
 	public void Job39_InventoryExamples() {
 		Go("load Inventory\nframes 1");
-		UILabel weapon = Named("WeaponSlot").GetComponentInChildren<UILabel>();
+		UILabel weapon = Named("WeaponSlotItem").GetComponent<UILabel>();
 		Assert.EndsWith(" Sword", weapon.text);
-		Assert.EndsWith(" Armor", Named("BodySlot").GetComponentInChildren<UILabel>().text);
+		Assert.EndsWith(" Armor", Named("BodySlotItem").GetComponent<UILabel>().text);
 		Assert.Null(Find<EquipItems>());
+		Transform point = Named("WeaponPoint").transform;
+		Transform model = point.Cast<Transform>().Single();
+		Assert.Equal(("SwordModel(Clone)", point.position), (model.name, model.position));
 		InvEquipment eq = Find<InvEquipment>();
 		InvGameItem sword = eq.GetItem(InvBaseItem.Slot.Weapon);
 		Assert.InRange(sword.itemLevel, 1, 10);
-		Go("click WeaponSlot\nclick BagSlot1");
+		Go("click WeaponSlot\nclick BagSlot1\nframes 1");
 		Assert.Null(eq.GetItem(InvBaseItem.Slot.Weapon));
+		Assert.Equal(0, point.childCount);
 		Assert.Equal("", weapon.text);
 		Assert.Same(sword, Find<UIItemStorage>().GetItem(1));
-		Assert.EndsWith(" Sword", Named("BagSlot1").GetComponentInChildren<UILabel>().text);
+		Assert.Contains("[BagSlot1Item: " + sword.name + "]", Run("show"));
 		Go("click BagSlot1\nclick WeaponSlot");
 		Assert.Same(sword, eq.GetItem(InvBaseItem.Slot.Weapon));
 		for (int i = 0; i < 20; i++) Go("click EquipRandom");
-		Assert.NotNull(eq.GetItem(InvBaseItem.Slot.Shield));
-		Assert.NotNull(eq.GetItem(InvBaseItem.Slot.Boots));
-		InvAttachmentPoint p = Find<InvAttachmentPoint>();
-		GameObject a = new GameObject("A"), b = new GameObject("B");
-		GameObject first = p.Attach(a);
-		Assert.Same(first, p.Attach(a));
-		GameObject second = p.Attach(b);
 		Go("frames 1");
-		Assert.True(first == null);
-		Assert.Equal(new[] { second.transform }, p.transform.Cast<Transform>());
-		Assert.Equal(p.transform.position, second.transform.position);
+		Assert.NotNull(eq.GetItem(InvBaseItem.Slot.Shield));
+		Assert.Equal("ShieldModel(Clone)", Named("ShieldPoint").transform.Cast<Transform>().Single().name);
+		Assert.Equal(1, Named("BootsPoint").transform.childCount);
 	}
 
 	[Fact]

@@ -17,10 +17,14 @@ public abstract class World : IDisposable {
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", Data);
 		Engine.Reset();
 		UnityEngine.Random.seed = 1;
-		// The saved play infos are kept in statics: read them anew from this test's folder.
+		ReadSavedAnew();
+		Scenes.Register();
+	}
+
+	// The saved play infos are kept in statics: read them anew from the data folder, as a new process would.
+	protected static void ReadSavedAnew() {
 		typeof(PlayInfos).GetField("dataLoaded", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 		PlayInfos.storedPlayInfos = null;
-		Scenes.Register();
 	}
 
 	public void Dispose() {

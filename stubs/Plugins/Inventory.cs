@@ -1,4 +1,5 @@
-// Stand-in of NGUI's example inventory (items, databases, equipment, storage and item slots), written from the callers in src/.
+// Stand-in of NGUI's example inventory (items, databases, equipment, storage and item slots), written from the callers in src/;
+// compiled with the game's scripts (src/Game.csproj), as the library's examples are.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,6 +12,7 @@ public class InvBaseItem {
 	public Slot slot = Slot.None;
 	public int minItemLevel = 1;
 	public int maxItemLevel = 50;
+	public GameObject attachment;
 }
 
 [System.Serializable]
@@ -63,10 +65,13 @@ public class InvEquipment : MonoBehaviour {
 	}
 
 	// Puts item in the slot and returns what was there; an item of another slot is handed back.
+	// The slot's attachment points below this object then show the item's attachment.
 	public InvGameItem Replace(InvBaseItem.Slot slot, InvGameItem item) {
 		if (slot == InvBaseItem.Slot.None || (item != null && item.baseItem.slot != slot)) return item;
 		InvGameItem prev = mItems[(int)slot];
 		mItems[(int)slot] = item;
+		foreach (InvAttachmentPoint p in GetComponentsInChildren<InvAttachmentPoint>())
+			if (p.slot == slot) p.Attach(item != null ? item.baseItem.attachment : null);
 		return prev;
 	}
 

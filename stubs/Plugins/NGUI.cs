@@ -15,8 +15,27 @@ public class UIPanel : MonoBehaviour {
 public class UIAnchor : MonoBehaviour {
 }
 
+// Moves its camera against a held pointer's drag; the camera's place stays within the boxes under rootForBounds.
 public class UIDraggableCamera : MonoBehaviour {
 	public Transform rootForBounds;
+	Vector3 last;
+
+	void Update() {
+		Vector3 m = Input.mousePosition;
+		if (Input.GetMouseButton(0) && !Input.GetMouseButtonDown(0) && rootForBounds != null) {
+			Camera c = GetComponent<Camera>();
+			Vector3 p = transform.position - (c.ScreenPointToRay(m).origin - c.ScreenPointToRay(last).origin);
+			Collider[] boxes = rootForBounds.GetComponentsInChildren<Collider>();
+			if (boxes.Length > 0) {
+				Bounds b = boxes[0].bounds;
+				foreach (Collider x in boxes) { b.Encapsulate(x.bounds.min); b.Encapsulate(x.bounds.max); }
+				p.x = Mathf.Clamp(p.x, b.min.x, b.max.x);
+				p.y = Mathf.Clamp(p.y, b.min.y, b.max.y);
+			}
+			transform.position = p;
+		}
+		last = m;
+	}
 }
 
 // Lays out the active children in a row, cellWidth apart, in child order.

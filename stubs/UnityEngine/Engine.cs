@@ -308,7 +308,7 @@ namespace UnityEngine {
 					}
 			}
 
-			fixedAcc += dt;
+			fixedAcc += FrameTime * Time.timeScale;
 			while (Time.fixedDeltaTime > 0f && fixedAcc >= Time.fixedDeltaTime - 1e-5f) {
 				fixedAcc -= Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
@@ -363,14 +363,22 @@ namespace UnityEngine {
 			else LoadNow(i);
 		}
 
-		static void LoadNow(int i) {
+		// Ends the scene: its root objects go (but the templates, and on a load those kept), so OnDisable runs.
+		static void EndScene(bool load) {
 			foreach (GameObject g in all.ToArray())
-				if (!g.destroyed && !g.asset && !g.keep && g.transform.parent == null) DestroyNow(g);
+				if (!g.destroyed && !g.asset && !(load && g.keep) && g.transform.parent == null) DestroyNow(g);
+		}
+
+		static void LoadNow(int i) {
+			EndScene(true);
 			coroutines.RemoveAll(co => co.owner.destroyed);
 			Application.loadedLevel = i;
 			Application.loadedLevelName = scenes[i].name;
 			Build(scenes[i].build);
 		}
+
+		// The program ends, and the scene with it.
+		public static void Quit() { EndScene(false); }
 
 		// Runs build as a scene load does: Awake/OnEnable of what it creates come after it returns (assets get none).
 		public static void Build(Action build) {
