@@ -18,6 +18,7 @@ public class AimCylinder : MonoBehaviour {
 	public GameObject dummyNode;
 	public GameObject dummyStick;
 	public GameObject indicator;
+	private GameObject marker;
 	public bool validTarget;
 	public GameManagerGrid gameManager;
 	
@@ -92,8 +93,10 @@ public class AimCylinder : MonoBehaviour {
 		}
 			
 		// Create representation, sphere, lurking at target position
+		if(marker != null)
+			Destroy(marker);
 		if(targetNode != null) {
-			// Each call that finds a target adds another marker sphere under the container, and an
+			// Each call that finds a target replaces the marker sphere under the container, and an
 			// invalid target gets a sphere twice as large.
 			GameObject sphere = GameObject.CreatePrimitive(PrimitiveType.Sphere);
 			sphere.transform.localScale = new Vector3(2.0f,2.0f,2.0f);
@@ -101,6 +104,7 @@ public class AimCylinder : MonoBehaviour {
 			Destroy(sphere.collider);
 			sphere.transform.position = targetNode.transform.position;
 			sphere.transform.parent = shit.transform;
+			marker = sphere;
 			if(!validTarget)
 				sphere.transform.localScale = new Vector3(4.0f,4.0f,4.0f);
 		}

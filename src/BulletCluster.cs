@@ -44,7 +44,7 @@ public class BulletCluster : CannonBullet {
 			clusters[i].gameObject.SetActiveRecursively(true);
 			clusters[i].rigidbody.isKinematic = false;
 			clusters[i].rigidbody.AddForce(vel, ForceMode.VelocityChange);
-			clusters[i].rigidbody.AddExplosionForce(15, pos, radius, 0.2f);
+			clusters[i].rigidbody.AddExplosionForce(force, pos, radius, 0.2f);
 		}
 		
 		Invoke("DestroyClusters", 4.0f);

@@ -12,6 +12,8 @@ public class CmdAddNode: Cmd {
 	public override void Execute ()
 	{
 		manager.nodes.Add(addedNode);
+		addedNode.transform.parent = manager.editorObjects.transform;
+		addedNode.gameObject.SetActiveRecursively(true);
 	}
 
 	public override void Unexecute ()

@@ -10,6 +10,12 @@ public class CmdAddWall: Cmd {
 		b.transform.parent = manager.editorObjects.transform;
 	}
 
+	public override void Execute ()
+	{
+		block.gameObject.transform.parent = manager.editorObjects.transform;
+		block.gameObject.SetActiveRecursively(true);
+	}
+
 	public override void Unexecute ()
 	{
 		block.gameObject.transform.parent = manager.trash.transform;

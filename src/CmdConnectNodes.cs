@@ -21,6 +21,8 @@ public class CmdConnectNodes: Cmd {
 	public override void Execute ()
 	{
 		ConnectNodes(fromNode, toNode);
+		stick.transform.parent = manager.editorObjects.transform;
+		stick.SetActiveRecursively(true);
 	}
 
 	public override void Unexecute ()

@@ -20,6 +20,11 @@ public class CustomLevel : MonoBehaviour {
 		Debug.Log ("alkaa");
 		yield return www;
 
+		if(www.error != null) {
+			Debug.Log(www.error);
+			yield break;
+		}
+
 		string localFilePath = Application.persistentDataPath+"/"+levelId+".xml";
 
 		using(StreamWriter sw = new StreamWriter(localFilePath)) {

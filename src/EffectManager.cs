@@ -128,7 +128,7 @@ public class EffectManager : MonoBehaviour {
 			else if(s.stickMaterial == StickMaterial.Stone) {
 				ca = stoneCollisions;
 			}
-			int r = (int)(Random.value * ca.Length);
+			int r = Random.Range(0, ca.Length);
 			float volume = Mathf.Min(f / 20.0f, 1.0f);
 			NGUITools.PlaySound(ca[r], volume * 0.4f);
 		}

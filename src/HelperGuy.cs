@@ -46,7 +46,7 @@ public class HelperGuy : MonoBehaviour {
 
 	
 	public void PlayRandomAnim(string[] anims, bool stop) {
-		int r = (int)(anims.Length * UnityEngine.Random.value);
+		int r = UnityEngine.Random.Range(0, anims.Length);
 		
 		string next = anims[r];
 		

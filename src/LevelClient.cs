@@ -23,7 +23,7 @@ public class LevelClient : MonoBehaviour {
 		Debug.Log ("alkaa");
 		yield return www;
 
-		Debug.Log (www.text);
+		Debug.Log (www.error ?? www.text);
 
 		Destroy (this);
 	}

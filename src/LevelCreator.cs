@@ -258,7 +258,7 @@ public class LevelCreator : MonoBehaviour
 			List<Stick> sticks = this.manager.sticks;
 			foreach (Stick stick2 in sticks)
 			{
-				if (stick2.gameObject.active)
+				if (stick2.gameObject.active && list.Contains(stick2.node1) && list.Contains(stick2.node2) && !(stick2.node1 == stick2.node2))
 				{
 					xmlTextWriter.WriteStartElement("object");
 					xmlTextWriter.WriteElementString("type", "stick");

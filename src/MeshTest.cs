@@ -85,7 +85,7 @@ public class MeshTest : MonoBehaviour
         Debug.Log("Nodes " + polyList.Count);
         if (shapes != null)
         {
-            DestroyObject(shapes);
+            DestroyImmediate(shapes);
             shapes = null;
         }
           shapes = new GameObject("Shapes");

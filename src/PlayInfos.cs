@@ -135,7 +135,7 @@ public class PlayInfos : MonoBehaviour
 
     public static List<PlayInfoStored> storedPlayInfos = null;
 
-    public PlayInfos()
+    void Awake()
     {
         filename = Application.persistentDataPath + "/playinfos.xml";
     }

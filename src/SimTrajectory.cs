@@ -34,6 +34,7 @@ public class SimTrajectory : MonoBehaviour {
 	
 	void OnCannonShot() {
 		activeBulletTrail.OnCannonShoot();
+		Destroy(activeBulletTrail.gameObject);
 		activeBulletTrail = null;
 		c = null;
 	}

@@ -40,6 +40,9 @@ public class ToolSelection : MonoBehaviour
 	private void MinusClicked(GameObject go)
 	{
 		ToolSelectionButton component = go.transform.parent.gameObject.GetComponent<ToolSelectionButton>();
-		component.toolInfo.count--;
+		if (component.toolInfo.count > component.toolInfo.GetMinCount())
+		{
+			component.toolInfo.count--;
+		}
 	}
 }

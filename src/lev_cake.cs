@@ -140,6 +140,7 @@ public class lev_cake : MonoBehaviour {
         if (isFinished) {
             timer -= Time.deltaTime;
             if (timer < 0) {
+                isFinished = false;
                 ShowFinishBubble();
             }
         }

@@ -527,6 +527,13 @@ public class Part1Tests : World {
 			File.Copy(Scenes.LevelFile(2), Path.Combine(Store, "t1.xml"));
 			Scenes.ServerUrl = ServerUrl;
 			PlayerPrefs.SetString("fullversion", "1");
+			// A level the server does not have is neither saved nor loaded.
+			Scenes.CustomLevelId = "none";
+			Load("CustomLevel");
+			for (int i = 0; i < 300 && !Printed("404"); i++) { Engine.Step(); System.Threading.Thread.Sleep(10); }
+			Engine.Step();
+			Assert.False(File.Exists(Path.Combine(Data, "none.xml")) || GM.levelLoaded);
+			Scenes.CustomLevelId = "t1";
 			Load("CustomLevel");
 			for (int i = 0; i < 300 && !GM.levelLoaded; i++) { Engine.Step(); System.Threading.Thread.Sleep(10); }
 			Assert.Equal("CustomLevel", Application.loadedLevelName);

@@ -62,7 +62,9 @@ public class Part2Tests : World {
 	public void Rule_RefusedConnections() {
 		EditorWithGroup();
 		Go("click ToolNode\npoint 0 0\npress\ndrag 0 0\nrelease");
-		Go("point 0 0\npress\ndrag 7 1\nrelease");
+		Go("point 0 0\npress\ndrag 7 1");
+		Assert.Single(Engine.SceneObjects, o => o.name == "Sphere");
+		Go("release");
 		Go("point 0 0\npress\ndrag 4 7\nrelease");
 		Assert.Equal(3, G.nodes.Count);
 		Assert.Equal(3, Sticks);
@@ -196,6 +198,19 @@ public class Part2Tests : World {
 		foreach (string n in new[] { "a", "b", "c" }) c.Add(new Probe(n, x => order += x));
 		c.Unexecute();
 		Assert.Equal("cba", order);
+	}
+
+	[Fact]
+	public void Rule_UndoneEditsComeBackWhenExecutedAgain() {
+		EditorWithGroup();
+		Go("click ToolWall\npoint 12 0\npress\nframes 1\ndrag 12 9\nrelease");
+		WallBlock wall = Edited<WallBlock>().Single();
+		Node added = G.BuildNode(new Vector3(9, 9, 0));
+		Cmd[] cmds = { G.CreateAndConnectNodes(G.nodes[0], new Vector3(-3, 0, 0)), new CmdAddNode(G, added), new CmdAddWall(G, wall) };
+		GameObject[] objects = { G.nodes[3].gameObject, G.sticks[3].gameObject, added.gameObject, wall.gameObject };
+		foreach (Cmd c in cmds) { c.Unexecute(); c.Execute(); }
+		Assert.All(objects, o => { Assert.True(o.active); Assert.Same(G.editorObjects.transform, o.transform.parent); });
+		Assert.Equal((5, 4), (G.nodes.Count, Sticks));
 	}
 
 	class Probe : Cmd {
@@ -421,6 +436,8 @@ public class Part2Tests : World {
 		EditorWithGroup();
 		Go("click ToolNode\npoint 3 6\npress\ndrag 4 13\nrelease\nclick ToolWall\npoint -12 0\npress\nframes 1\ndrag -12 12\nrelease");
 		Go("click ToolSelect\nclick CannonFloorButton\npoint 15 3\npress\nrelease\nclick CannonPlus\nclick BombToolInstantPlus\nclick BombToolInstantPlus");
+		// A stick with a missing end, or with both ends on one node, is left out of the file.
+		foreach (Node end in new Node[] { null, G.nodes[1] }) { Stick s = G.CreateStick().GetComponent<Stick>(); s.node1 = G.nodes[1]; s.node2 = end; G.sticks.Add(s); }
 		Go("click Settings\nset NameLabel.UILabel.text Round\nset AuthorLabel.UILabel.text Trip\nclick Exit\nload LevelCreator");
 		Assert.Equal(new[] { "0,0", "6,0", "3,6", "3,12" }, G.nodes.Select(n => n.transform.position.x + "," + n.transform.position.y));
 		Assert.Equal(4, Sticks);

@@ -62,11 +62,13 @@ namespace UnityEngine {
 		public WWW(string url, WWWForm form) {
 			task = Task.Run(async () => {
 				using HttpResponseMessage r = await http.PostAsync(url, new FormUrlEncodedContent(form.fields));
+				if (!r.IsSuccessStatusCode) throw new HttpRequestException((int)r.StatusCode + " " + r.ReasonPhrase);
 				return await r.Content.ReadAsStringAsync();
 			});
 		}
 		public bool isDone { get { return task.IsCompleted; } }
 		public string text { get { return task.IsCompletedSuccessfully ? task.Result : ""; } }
+		public string error { get { return task.IsFaulted ? task.Exception.InnerException.Message : null; } }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
