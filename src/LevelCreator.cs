@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
@@ -45,8 +44,7 @@ public class LevelCreator : MonoBehaviour
 
 	public void StoreCommand(Cmd cmd)
 	{
-		CommandHistory component = base.GetComponent<CommandHistory>();
-		component.StoreCommand(cmd);
+		base.GetComponent<CommandHistory>().StoreCommand(cmd);
 	}
 
 	public void CloseSettingsClicked()
@@ -59,15 +57,13 @@ public class LevelCreator : MonoBehaviour
 		this.manager.StoreStuff();
 		this.manager.settingsUI.SetActiveRecursively(false);
 		Time.timeScale = 1f;
-		GameObject[] array = this.disableInPlayMode;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject gameObject in this.disableInPlayMode)
 		{
 			gameObject.SetActiveRecursively(false);
 		}
-		GameObject[] array2 = this.disableInEditorMode;
-		foreach (GameObject gameObject2 in array2)
+		foreach (GameObject gameObject in this.disableInEditorMode)
 		{
-			gameObject2.SetActiveRecursively(true);
+			gameObject.SetActiveRecursively(true);
 		}
 		this.manager.EndActiveState();
 		PlayerPrefs.SetString("levelToLoadInEditor", this.LevelID);
@@ -90,35 +86,20 @@ public class LevelCreator : MonoBehaviour
 	public void StopPlay()
 	{
 		Time.timeScale = 0f;
-		GameObject[] array = this.disableInPlayMode;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject gameObject in this.disableInPlayMode)
 		{
 			gameObject.SetActiveRecursively(true);
 		}
-		GameObject[] array2 = this.disableInEditorMode;
-		foreach (GameObject gameObject2 in array2)
+		foreach (GameObject gameObject in this.disableInEditorMode)
 		{
-			gameObject2.SetActiveRecursively(false);
+			gameObject.SetActiveRecursively(false);
 		}
 		this.levelReader.Clear();
-		IEnumerator enumerator = this.manager.playModeObjects.transform.GetEnumerator();
-		try
+		foreach (Transform transform in this.manager.playModeObjects.transform)
 		{
-			while (enumerator.MoveNext())
+			if (transform.gameObject.GetComponent(typeof(GameManager)) == null && transform.gameObject.GetComponent(typeof(UIAnchor)) == null)
 			{
-				Transform transform = (Transform)enumerator.Current;
-				if (!(transform.gameObject.GetComponent(typeof(GameManager)) != null) && !(transform.gameObject.GetComponent(typeof(UIAnchor)) != null))
-				{
-					UnityEngine.Object.Destroy(transform.gameObject);
-				}
-			}
-		}
-		finally
-		{
-			IDisposable disposable;
-			if ((disposable = (enumerator as IDisposable)) != null)
-			{
-				disposable.Dispose();
+				UnityEngine.Object.Destroy(transform.gameObject);
 			}
 		}
 		this.manager.editorObjects.SetActiveRecursively(true);
@@ -176,7 +157,7 @@ public class LevelCreator : MonoBehaviour
 		PlayerPrefs.SetString("levelToLoadInEditor", this.LevelID);
 		this.levelName = this.nameLabel.text;
 		this.authorName = this.authorLabel.text;
-		using (XmlTextWriter xmlTextWriter = new XmlTextWriter(f, global::System.Text.Encoding.Default))
+		using (XmlTextWriter xmlTextWriter = new XmlTextWriter(f, System.Text.Encoding.Default))
 		{
 			xmlTextWriter.WriteStartDocument();
 			xmlTextWriter.WriteStartElement("level");
@@ -184,8 +165,7 @@ public class LevelCreator : MonoBehaviour
 			xmlTextWriter.WriteElementString("author", this.authorName);
 			xmlTextWriter.WriteElementString("limit", "70");
 			xmlTextWriter.WriteStartElement("objects");
-			CannonObject[] componentsInChildren = this.manager.editorObjects.GetComponentsInChildren<CannonObject>();
-			foreach (CannonObject cannonObject in componentsInChildren)
+			foreach (CannonObject cannonObject in this.manager.editorObjects.GetComponentsInChildren<CannonObject>())
 			{
 				xmlTextWriter.WriteStartElement("object");
 				xmlTextWriter.WriteElementString("type", "cannon");
@@ -195,10 +175,8 @@ public class LevelCreator : MonoBehaviour
 				xmlTextWriter.WriteElementString("y", cannonObject.cannon.transform.position.y.ToString());
 				xmlTextWriter.WriteEndElement();
 			}
-			Component[] componentsInChildren2 = this.toolselection.GetComponentsInChildren(typeof(ToolInfo));
-			for (int i = 0; i < componentsInChildren2.Length; i++)
+			foreach (ToolInfo toolInfo in this.toolselection.GetComponentsInChildren(typeof(ToolInfo)))
 			{
-				ToolInfo toolInfo = componentsInChildren2[i] as ToolInfo;
 				if (toolInfo.count > 0)
 				{
 					xmlTextWriter.WriteStartElement("object");
@@ -209,11 +187,10 @@ public class LevelCreator : MonoBehaviour
 					xmlTextWriter.WriteEndElement();
 				}
 			}
-			UnityEngine.Object[] array = UnityEngine.Object.FindObjectsOfType(typeof(WallBlock));
-			Debug.Log(array.Length + " walls");
-			for (int j = 0; j < array.Length; j++)
+			UnityEngine.Object[] walls = UnityEngine.Object.FindObjectsOfType(typeof(WallBlock));
+			Debug.Log(walls.Length + " walls");
+			foreach (WallBlock wallBlock in walls)
 			{
-				WallBlock wallBlock = array[j] as WallBlock;
 				xmlTextWriter.WriteStartElement("object");
 				xmlTextWriter.WriteElementString("type", "wall");
 				xmlTextWriter.WriteElementString("x1", wallBlock.fromPos.x.ToString());
@@ -222,58 +199,54 @@ public class LevelCreator : MonoBehaviour
 				xmlTextWriter.WriteElementString("y2", wallBlock.toPos.y.ToString());
 				xmlTextWriter.WriteEndElement();
 			}
-			List<Node> list = new List<Node>();
-			UnityEngine.Object[] array2 = UnityEngine.Object.FindObjectsOfType(typeof(Stick));
-			UnityEngine.Object[] array3 = array2;
-			foreach (UnityEngine.Object obj in array3)
+			List<Node> nodes = new List<Node>();
+			foreach (Stick stick in UnityEngine.Object.FindObjectsOfType(typeof(Stick)))
 			{
-				Stick stick = obj as Stick;
-				if (!(stick.node1 == null) && !(stick.node2 == null) && !(stick.node1 == stick.node2))
+				if (stick.node1 != null && stick.node2 != null && stick.node1 != stick.node2)
 				{
-					if (!list.Contains(stick.node1))
+					if (!nodes.Contains(stick.node1))
 					{
-						list.Add(stick.node1);
+						nodes.Add(stick.node1);
 					}
-					if (!list.Contains(stick.node2))
+					if (!nodes.Contains(stick.node2))
 					{
-						list.Add(stick.node2);
+						nodes.Add(stick.node2);
 					}
 				}
 			}
-			UnityEngine.Object[] array4 = UnityEngine.Object.FindObjectsOfType(typeof(GroupedObject));
-			Debug.Log("GO " + array4.Length);
-			for (int l = 0; l < list.Count; l++)
+			UnityEngine.Object[] groups = UnityEngine.Object.FindObjectsOfType(typeof(GroupedObject));
+			Debug.Log("GO " + groups.Length);
+			for (int i = 0; i < nodes.Count; i++)
 			{
-				Node node = list[l];
-				node.id = l;
+				Node node = nodes[i];
+				node.id = i;
 				xmlTextWriter.WriteStartElement("object");
 				xmlTextWriter.WriteElementString("type", "node");
-				string text = node.type.ToString().ToLower();
-				xmlTextWriter.WriteElementString("nodeType", text);
+				string nodeType = node.type.ToString().ToLower();
+				xmlTextWriter.WriteElementString("nodeType", nodeType);
 				xmlTextWriter.WriteElementString("id", node.id.ToString());
 				xmlTextWriter.WriteElementString("x", node.transform.position.x.ToString());
 				xmlTextWriter.WriteElementString("y", node.transform.position.y.ToString());
 				xmlTextWriter.WriteEndElement();
 			}
-			List<Stick> sticks = this.manager.sticks;
-			foreach (Stick stick2 in sticks)
+			foreach (Stick stick in this.manager.sticks)
 			{
-				if (stick2.gameObject.active && list.Contains(stick2.node1) && list.Contains(stick2.node2) && !(stick2.node1 == stick2.node2))
+				if (stick.gameObject.active && nodes.Contains(stick.node1) && nodes.Contains(stick.node2) && stick.node1 != stick.node2)
 				{
 					xmlTextWriter.WriteStartElement("object");
 					xmlTextWriter.WriteElementString("type", "stick");
-					xmlTextWriter.WriteElementString("fromId", stick2.node1.id.ToString());
-					xmlTextWriter.WriteElementString("toId", stick2.node2.id.ToString());
-					string text2 = "wood";
-					if (stick2.stickMaterial == StickMaterial.Iron)
+					xmlTextWriter.WriteElementString("fromId", stick.node1.id.ToString());
+					xmlTextWriter.WriteElementString("toId", stick.node2.id.ToString());
+					string material = "wood";
+					if (stick.stickMaterial == StickMaterial.Iron)
 					{
-						text2 = "iron";
+						material = "iron";
 					}
-					if (stick2.stickMaterial == StickMaterial.Stone)
+					if (stick.stickMaterial == StickMaterial.Stone)
 					{
-						text2 = "stone";
+						material = "stone";
 					}
-					xmlTextWriter.WriteElementString("stickMaterial", text2);
+					xmlTextWriter.WriteElementString("stickMaterial", material);
 					xmlTextWriter.WriteEndElement();
 				}
 			}
@@ -309,25 +282,25 @@ public class LevelCreator : MonoBehaviour
 
 	private void Start()
 	{
-		bool flag = false;
-		string text = string.Empty;
+		bool loaded = false;
+		string levelID = string.Empty;
 		if (PlayerPrefs.HasKey("levelToLoadInEditor"))
 		{
-			text = PlayerPrefs.GetString("levelToLoadInEditor");
+			levelID = PlayerPrefs.GetString("levelToLoadInEditor");
 		}
 		this.manager = base.GetComponent<GameManagerGrid>();
-		if (!string.IsNullOrEmpty(text))
+		if (!string.IsNullOrEmpty(levelID))
 		{
-			this.LevelID = text;
+			this.LevelID = levelID;
 			string filename = this.GetFilename();
 			Debug.Log("FILENAME " + filename);
 			if (File.Exists(filename))
 			{
 				this.ReadLevel(filename);
-				flag = true;
+				loaded = true;
 			}
 		}
-		if (!flag)
+		if (!loaded)
 		{
 			this.CreateNew();
 		}
@@ -348,7 +321,7 @@ public class LevelCreator : MonoBehaviour
 		RaycastHit hitInfo;
 		if (this.touchCollider.Raycast(ray, out hitInfo, float.PositiveInfinity))
 		{
-			return new Vector3(hitInfo.point.x, hitInfo.point.y, hitInfo.point.z);
+			return hitInfo.point;
 		}
 		return Vector3.zero;
 	}
