@@ -11,9 +11,9 @@ public class NodeUtils
 				return true;
 			}
 		}
-		foreach (Stick connectedStick2 in n2.connectedSticks)
+		foreach (Stick connectedStick in n2.connectedSticks)
 		{
-			if (connectedStick2.node1 == n1 || connectedStick2.node2 == n1)
+			if (connectedStick.node1 == n1 || connectedStick.node2 == n1)
 			{
 				return true;
 			}

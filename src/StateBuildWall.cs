@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class StateBuildWall : StateBase
@@ -22,13 +21,13 @@ public class StateBuildWall : StateBase
 		Debug.Log("StateBuildWall start");
 		if (this.wallMode == WallMode.Click)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.wallPrefab) as GameObject;
-			this.activeWallblock = gameObject.GetComponent<WallBlock>();
+			GameObject wallObject = Instantiate(this.wallPrefab) as GameObject;
+			this.activeWallblock = wallObject.GetComponent<WallBlock>();
 			CmdAddWall newcmd = new CmdAddWall(this.manager, this.activeWallblock);
 			this.manager.StoreCommand(newcmd);
-			Vector3 vector = this.GetMousePoint(Input.mousePosition);
-			this.SnapToGrid(vector, ref vector);
-			this.handle1.transform.position = vector;
+			Vector3 point = this.GetMousePoint(Input.mousePosition);
+			this.SnapToGrid(point, ref point);
+			this.handle1.transform.position = point;
 			this.movedHandle = this.handle2;
 			this.Update();
 		}
@@ -42,9 +41,9 @@ public class StateBuildWall : StateBase
 		}
 		if (this.movedHandle != null)
 		{
-			Vector3 vector = this.GetMousePoint(Input.mousePosition);
-			this.SnapToGrid(vector, ref vector);
-			this.movedHandle.transform.position = vector;
+			Vector3 point = this.GetMousePoint(Input.mousePosition);
+			this.SnapToGrid(point, ref point);
+			this.movedHandle.transform.position = point;
 		}
 		this.activeWallblock.Set(this.handle1.transform.position, this.handle2.transform.position);
 	}

@@ -25,18 +25,16 @@ public class StateEditCannon : StateBase
 	public bool LocalUICheck(Vector3 pos)
 	{
 		Ray ray = this.uiCam.ScreenPointToRay(pos);
-		Component[] componentsInChildren = this.cannonui.gameObject.GetComponentsInChildren(typeof(BoxCollider));
 		List<Collider> list = new List<Collider>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		foreach (Collider collider in this.cannonui.gameObject.GetComponentsInChildren(typeof(BoxCollider)))
 		{
-			Collider collider = componentsInChildren[i] as Collider;
 			list.Add(collider);
 		}
 		list.Add(this.o.gameObject.collider);
-		foreach (Collider collider2 in list)
+		foreach (Collider collider in list)
 		{
 			RaycastHit raycastHit;
-			if (collider2.Raycast(ray, out raycastHit, float.PositiveInfinity))
+			if (collider.Raycast(ray, out raycastHit, float.PositiveInfinity))
 			{
 				return true;
 			}
@@ -46,9 +44,9 @@ public class StateEditCannon : StateBase
 
 	public void Delete()
 	{
-		CmdDeleteLevelObject cmdDeleteLevelObject = new CmdDeleteLevelObject(this.manager, this.o.gameObject, "Delete Cannon");
-		cmdDeleteLevelObject.Execute();
-		this.manager.StoreCommand(cmdDeleteLevelObject);
+		CmdDeleteLevelObject cmd = new CmdDeleteLevelObject(this.manager, this.o.gameObject, "Delete Cannon");
+		cmd.Execute();
+		this.manager.StoreCommand(cmd);
 		this.EndState();
 	}
 
@@ -62,15 +60,15 @@ public class StateEditCannon : StateBase
 	{
 		if (this.editMode == _EditMode.Moving)
 		{
-			Vector3 vector = this.GetMousePoint(Input.mousePosition);
-			this.SnapToGrid(vector, ref vector);
-			this.o.transform.position = vector;
+			Vector3 point = this.GetMousePoint(Input.mousePosition);
+			this.SnapToGrid(point, ref point);
+			this.o.transform.position = point;
 		}
 		Vector3 mousePoint = this.GetMousePoint(Vector3.zero);
-		Vector3 vector2 = this.cam.WorldToViewportPoint(this.o.transform.position);
-		Vector3 vector3 = this.uiCam.ViewportToWorldPoint(vector2);
-		vector3.z = -1.5f;
-		this.cannonui.transform.position = vector3;
+		Vector3 viewportPoint = this.cam.WorldToViewportPoint(this.o.transform.position);
+		Vector3 uiPoint = this.uiCam.ViewportToWorldPoint(viewportPoint);
+		uiPoint.z = -1.5f;
+		this.cannonui.transform.position = uiPoint;
 		if (Input.GetMouseButtonDown(0) && this.editMode == _EditMode.None && !this.LocalUICheck(Input.mousePosition))
 		{
 			this.EndState();

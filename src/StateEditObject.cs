@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class StateEditObject : StateBase
@@ -16,10 +15,10 @@ public class StateEditObject : StateBase
 	private void Update()
 	{
 		Vector3 mousePoint = this.GetMousePoint(Vector3.zero);
-		Vector3 vector = this.cam.WorldToViewportPoint(this.editedObject.transform.position);
-		Vector3 vector2 = this.uiCam.ViewportToWorldPoint(vector);
-		vector2.z = -1.5f;
-		this.objectUI.transform.position = vector2;
+		Vector3 viewportPoint = this.cam.WorldToViewportPoint(this.editedObject.transform.position);
+		Vector3 uiPoint = this.uiCam.ViewportToWorldPoint(viewportPoint);
+		uiPoint.z = -1.5f;
+		this.objectUI.transform.position = uiPoint;
 	}
 
 	public void Delete()

@@ -12,9 +12,9 @@ public class StateGroupObject : StateBase
 
 	private void Update()
 	{
-		Vector3 vector = this.GetMousePoint(Input.mousePosition);
-		this.SnapToGrid(vector, ref vector);
-		this.o.transform.position = vector;
+		Vector3 point = this.GetMousePoint(Input.mousePosition);
+		this.SnapToGrid(point, ref point);
+		this.o.transform.position = point;
 		if (Input.GetMouseButtonUp(0))
 		{
 			this.InsertGroup();
@@ -25,35 +25,34 @@ public class StateGroupObject : StateBase
 	public void InsertGroup()
 	{
 		CmdComposite cmdComposite = new CmdComposite("Insert group");
-		Transform[] stickPos = this.o.stickPos;
-		for (int i = 1; i < stickPos.Length; i++)
+		for (int i = 1; i < this.o.stickPos.Length; i++)
 		{
-			Vector3 position = stickPos[i - 1].position;
-			Vector3 position2 = stickPos[i].position;
-			Node node = this.manager.FindNodeAt(position);
-			Node node2 = this.manager.FindNodeAt(position2);
-			if (node == null)
+			Vector3 fromPos = this.o.stickPos[i - 1].position;
+			Vector3 toPos = this.o.stickPos[i].position;
+			Node fromNode = this.manager.FindNodeAt(fromPos);
+			Node toNode = this.manager.FindNodeAt(toPos);
+			if (fromNode == null)
 			{
-				node = this.manager.BuildNode(position);
-				node.transform.parent = this.manager.editorObjects.transform;
-				CmdAddNode newcmd = new CmdAddNode(this.manager, node);
+				fromNode = this.manager.BuildNode(fromPos);
+				fromNode.transform.parent = this.manager.editorObjects.transform;
+				CmdAddNode newcmd = new CmdAddNode(this.manager, fromNode);
 				newcmd.Execute();
 				cmdComposite.Add(newcmd);
 			}
-			if (node2 == null)
+			if (toNode == null)
 			{
-				node2 = this.manager.BuildNode(position2);
-				node2.transform.parent = this.manager.editorObjects.transform;
-				CmdAddNode newcmd2 = new CmdAddNode(this.manager, node2);
-				newcmd2.Execute();
-				cmdComposite.Add(newcmd2);
+				toNode = this.manager.BuildNode(toPos);
+				toNode.transform.parent = this.manager.editorObjects.transform;
+				CmdAddNode newcmd = new CmdAddNode(this.manager, toNode);
+				newcmd.Execute();
+				cmdComposite.Add(newcmd);
 			}
-			if (node == null || node2 == null)
+			if (fromNode == null || toNode == null)
 			{
 				Debug.Break();
 			}
-			Cmd newcmd3 = this.manager.ConnectNodes(node, node2);
-			cmdComposite.Add(newcmd3);
+			Cmd connectCmd = this.manager.ConnectNodes(fromNode, toNode);
+			cmdComposite.Add(connectCmd);
 		}
 		this.manager.StoreCommand(cmdComposite);
 		this.o.gameObject.SetActiveRecursively(false);

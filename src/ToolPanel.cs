@@ -21,9 +21,9 @@ public class ToolPanel : MonoBehaviour {
 	
 	public void Clear() {
 		gameObject.SetActiveRecursively(true);
-		var stuff = GetComponentsInChildren(typeof(ToolButton));
-		for(int i=0;i < stuff.Length;i++) {
-			NGUITools.Destroy(stuff[i].gameObject);
+		var buttons = GetComponentsInChildren(typeof(ToolButton));
+		for(int i=0;i < buttons.Length;i++) {
+			NGUITools.Destroy(buttons[i].gameObject);
 		}
 	}
 	

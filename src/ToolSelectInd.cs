@@ -14,21 +14,21 @@ public class ToolSelectInd : MonoBehaviour
 
 	private void Update()
 	{
-		UISprite uISprite = this.sprites[0];
+		UISprite sprite = this.sprites[0];
 		if (this.manager.toolMode == LevelCreatorToolMode.BuildNode)
 		{
-			uISprite = this.sprites[1];
+			sprite = this.sprites[1];
 		}
 		else if (this.manager.toolMode == LevelCreatorToolMode.BuildWall)
 		{
-			uISprite = this.sprites[2];
+			sprite = this.sprites[2];
 		}
-		if (this.current != uISprite)
+		if (this.current != sprite)
 		{
 			this.sprites[0].enabled = false;
 			this.sprites[1].enabled = false;
 			this.sprites[2].enabled = false;
-			this.current = uISprite;
+			this.current = sprite;
 			this.current.enabled = true;
 		}
 	}

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,10 +8,8 @@ public class ToolSelection : MonoBehaviour
 	public ToolInfo Get(string type, string feature)
 	{
 		ToolInfo result = null;
-		Component[] componentsInChildren = base.GetComponentsInChildren(typeof(ToolInfo));
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		foreach (ToolInfo toolInfo in base.GetComponentsInChildren(typeof(ToolInfo)))
 		{
-			ToolInfo toolInfo = componentsInChildren[i] as ToolInfo;
 			if (toolInfo.tooltype.ToUpper() == type.ToUpper())
 			{
 				if (feature != string.Empty)
@@ -33,16 +30,16 @@ public class ToolSelection : MonoBehaviour
 
 	private void PlusClicked(GameObject go)
 	{
-		ToolSelectionButton component = go.transform.parent.gameObject.GetComponent<ToolSelectionButton>();
-		component.toolInfo.count++;
+		ToolSelectionButton button = go.transform.parent.gameObject.GetComponent<ToolSelectionButton>();
+		button.toolInfo.count++;
 	}
 
 	private void MinusClicked(GameObject go)
 	{
-		ToolSelectionButton component = go.transform.parent.gameObject.GetComponent<ToolSelectionButton>();
-		if (component.toolInfo.count > component.toolInfo.GetMinCount())
+		ToolSelectionButton button = go.transform.parent.gameObject.GetComponent<ToolSelectionButton>();
+		if (button.toolInfo.count > button.toolInfo.GetMinCount())
 		{
-			component.toolInfo.count--;
+			button.toolInfo.count--;
 		}
 	}
 }

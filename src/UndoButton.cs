@@ -1,16 +1,15 @@
-using System;
 using UnityEngine;
 
 public class UndoButton : MonoBehaviour
 {
 	private UISprite sprite;
 
-	private CommandHistory c;
+	private CommandHistory history;
 
 	private void Start()
 	{
 		this.sprite = base.GetComponent<UISprite>();
-		this.c = UnityEngine.Object.FindObjectOfType(typeof(CommandHistory)) as CommandHistory;
+		this.history = FindObjectOfType(typeof(CommandHistory)) as CommandHistory;
 	}
 
 	private void DisableBtn()
@@ -33,7 +32,7 @@ public class UndoButton : MonoBehaviour
 
 	private void Update()
 	{
-		if (this.c != null && this.c.UndoDescription != "N/A")
+		if (this.history != null && this.history.UndoDescription != "N/A")
 		{
 			this.EnableBtn();
 		}
