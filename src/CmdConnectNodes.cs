@@ -40,7 +40,7 @@ public class CmdConnectNodes: Cmd {
 		float dist = Vector2.Distance(n1.pos, n2.pos);
 			
 		Vector2 v = n2.pos - n1.pos;
-		float angle = 90 + Mathf.Atan2(v.y, v.x) * 180.0f / 3.1415927f;
+		float angle = 90 + Mathf.Atan2(v.y, v.x) * 180.0f / Mathf.PI;
 		
 		Vector3 fromPos = (n1.pos + (n2.pos - n1.pos)/2.0f);
 		

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class WallBlock : MonoBehaviour
@@ -23,12 +22,12 @@ public class WallBlock : MonoBehaviour
 		toPos.z = 0f;
 		this.fromPos = fromPos;
 		this.toPos = toPos;
-		float num = Vector3.Distance(fromPos, toPos);
-		Vector3 vector = toPos - fromPos;
-		float z = 90f + (float)Math.Atan2(vector.y, vector.x) * 180f / 3.1415927f;
-		Vector3 vector2 = fromPos + (toPos - fromPos) / 2f;
-		base.transform.position = new Vector3(vector2.x, vector2.y, 0f);
-		base.transform.localScale = new Vector3(1f, num, 1f);
-		base.transform.localEulerAngles = new Vector3(0f, 0f, z);
+		float distance = Vector3.Distance(fromPos, toPos);
+		Vector3 dir = toPos - fromPos;
+		float angle = 90f + Mathf.Atan2(dir.y, dir.x) * 180f / Mathf.PI;
+		Vector3 pos = fromPos + (toPos - fromPos) / 2f;
+		base.transform.position = new Vector3(pos.x, pos.y, 0f);
+		base.transform.localScale = new Vector3(1f, distance, 1f);
+		base.transform.localEulerAngles = new Vector3(0f, 0f, angle);
 	}
 }
