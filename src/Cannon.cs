@@ -67,12 +67,12 @@ public class Cannon : MonoBehaviour {
 		iTween.ScaleTo(gameObject, new Vector3(1,1,1), 2.0f);
 		if(bulletPrefab != null) {
 			Vector3 pres = GetAimForce();
-			GameObject go4 = (GameObject) Instantiate(bulletPrefab, transform.position, Quaternion.identity);
+			GameObject bulletObj = (GameObject) Instantiate(bulletPrefab, transform.position, Quaternion.identity);
 			// VelocityChange sets the launch speed directly, whatever the bullet's mass.
-			go4.rigidbody.AddForce(pres, ForceMode.VelocityChange);
-			CannonBullet bu = go4.GetComponent(typeof(CannonBullet)) as CannonBullet;
+			bulletObj.rigidbody.AddForce(pres, ForceMode.VelocityChange);
+			CannonBullet bu = bulletObj.GetComponent(typeof(CannonBullet)) as CannonBullet;
 			bu.parentCannon = this;
-			go4.transform.parent = transform.parent;
+			bulletObj.transform.parent = transform.parent;
 			NotificationCenter.DefaultCenter.PostNotification(this, "OnCannonShot", iTween.Hash("cannon", this, "bullet", bu));
 		}
 		cannonAim.SetPower(0);

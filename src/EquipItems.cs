@@ -29,18 +29,18 @@ public class EquipItems : MonoBehaviour
 			if (inv == null) inv = gameObject.AddComponent<InvEquipment>();
 
 			// Integer Random.Range excludes its upper bound, so quality indexes run from 0 to 11.
-			int browns = 12;
+			int qualityLevels = 12;
 
 			for (int i = 0, imax = itemIDs.Length; i < imax; ++i)
 			{
 				int id = itemIDs[i];
-				InvBaseItem items = InvDatabase.FindByID(id);
+				InvBaseItem baseItem = InvDatabase.FindByID(id);
 
-				if (items != null)
+				if (baseItem != null)
 				{
-					InvGameItem item = new InvGameItem(id, items);
-					item.quality = (InvGameItem.Quality)Random.Range(0, browns);
-					item.itemLevel = NGUITools.RandomRange(items.minItemLevel, items.maxItemLevel);
+					InvGameItem item = new InvGameItem(id, baseItem);
+					item.quality = (InvGameItem.Quality)Random.Range(0, qualityLevels);
+					item.itemLevel = NGUITools.RandomRange(baseItem.minItemLevel, baseItem.maxItemLevel);
 					inv.Equip(item);
 				}
 				else Debug.LogWarning("Can't resolve the item ID of " + id);

@@ -31,7 +31,7 @@ public class EquipRandomItem : MonoBehaviour
 		// Returning here keeps Random.Range from indexing an empty list.
 		if (list.Count == 0) return;
 
-		int browns = 12;
+		int qualityLevels = 12;
 
 		// Pick a random base item from the database
 		int i = Random.Range(0, list.Count);
@@ -41,7 +41,7 @@ public class EquipRandomItem : MonoBehaviour
 		// Create a new item
 		InvGameItem gameItem = new InvGameItem(i, baseItem);
 		// Integer Random.Range excludes 12, giving quality indexes 0 to 11.
-		gameItem.quality = (InvGameItem.Quality)Random.Range(0, browns);
+		gameItem.quality = (InvGameItem.Quality)Random.Range(0, qualityLevels);
 		gameItem.itemLevel = NGUITools.RandomRange(baseItem.minItemLevel, baseItem.maxItemLevel);
 
 		// Equip the item

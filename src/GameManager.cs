@@ -225,7 +225,7 @@ public class GameManager : MonoBehaviour {
 		
 		if(score >= limit) {
 			if(playInfoStored == null) {
-				playInfoStored = PlayInfos.Instance.GetOrCreatePlayInfo(levelName); ;
+				playInfoStored = PlayInfos.Instance.GetOrCreatePlayInfo(levelName);
 			}
 			
 			if(score > playInfoStored.score) {

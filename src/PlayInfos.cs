@@ -226,20 +226,20 @@ public class PlayInfos : MonoBehaviour
         return p;
     }
 
-    public PlayInfoStored SetPlayInfo(GameManager playInfo)
+    public PlayInfoStored SetPlayInfo(GameManager gameManager)
     {
         
-        PlayInfoStored thisPlayInfoStored = GetPlayInfo(playInfo.levelName);
+        PlayInfoStored thisPlayInfoStored = GetPlayInfo(gameManager.levelName);
         if (thisPlayInfoStored == null)
         {
             thisPlayInfoStored = new PlayInfoStored();
             storedPlayInfos.Add(thisPlayInfoStored);
         }
-        thisPlayInfoStored.levelId = playInfo.levelName;
-        thisPlayInfoStored.score = playInfo.score;
-        thisPlayInfoStored.starLimit1 = playInfo.star2limit;
-        thisPlayInfoStored.starLimit2 = playInfo.star3limit;
-        thisPlayInfoStored.time = playInfo.time;
+        thisPlayInfoStored.levelId = gameManager.levelName;
+        thisPlayInfoStored.score = gameManager.score;
+        thisPlayInfoStored.starLimit1 = gameManager.star2limit;
+        thisPlayInfoStored.starLimit2 = gameManager.star3limit;
+        thisPlayInfoStored.time = gameManager.time;
         return thisPlayInfoStored;
     }
 

@@ -25,10 +25,7 @@ public class lev_cake : MonoBehaviour {
     public GameObject detonateArrow;
     public GameObject selectToolArrow;
 
-    /// <summary>
-    /// Raised only in OnBombPlanted, so it counts plantings rather than explosions.
-    /// </summary>
-    private int bombsExploded = 0;
+    private int bombsPlanted = 0;
     private bool isFinished = false;
     private float timer = 0.0f;
 
@@ -67,11 +64,11 @@ public class lev_cake : MonoBehaviour {
 
         // Example: the first planting sees 0 and shows placeSeveral, and the second sees 1 and
         // hides it.
-        if (bombsExploded == 0) placeSeveral.Show(0f, 0f);
-        if (bombsExploded > 0) placeSeveral.Hide();
+        if (bombsPlanted == 0) placeSeveral.Show(0f, 0f);
+        if (bombsPlanted > 0) placeSeveral.Hide();
 
 
-        bombsExploded++;
+        bombsPlanted++;
     }
 
     /**
